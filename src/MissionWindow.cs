@@ -70,7 +70,7 @@ public class MissionWindow : MonoBehaviour {
             }
             // In world mode stages 1, 2, 7 and 10 never open the window, and an empty goal list
             // never opens it either.
-            if (WorldManager.worldMode == WorldManager.GameMode.WORLD && WorldManager.GetStageNumber() != 1 && WorldManager.GetStageNumber() != 2 && 
+            if (WorldManager.worldMode == WorldManager.Mode.Normal && WorldManager.GetStageNumber() != 1 && WorldManager.GetStageNumber() != 2 && 
                 WorldManager.GetStageNumber() != 7 && WorldManager.GetStageNumber() != 10)
             {
                 if (!string.IsNullOrEmpty(window.text))

@@ -47,7 +47,7 @@ public class TouchUtility : MonoBehaviour {
 	
 		// When a scene is set, the scene change replaces the messages, and sendGameObject is not
 		// notified.
-		if( scene != SceneManager.Scene.NONE ) {
+		if( scene != SceneManager.Scene.None ) {
 			Global.scene.SceneChange( scene );
 		}
 		else if( sendGameObject != null && sendGameObject != null ) {

@@ -80,7 +80,7 @@ namespace ObveZa.Basic
 				}
 
 				// The offsets centre the viewport so the bars on each side are equal.
-				camera.rect = new Rect((1.0f - cameraSize.x) * 0.5f, (1.0f - cameraSize.y) * 0.5f, cameraSize.x, cameraSize.y);
+				camera.rect = new UnityEngine.Rect((1.0f - cameraSize.x) * 0.5f, (1.0f - cameraSize.y) * 0.5f, cameraSize.x, cameraSize.y);
 			}
 
 			public static void AdjustAspect(UnityEngine.Camera camera)

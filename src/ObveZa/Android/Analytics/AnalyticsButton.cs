@@ -3,7 +3,7 @@ using UnityEngine;
 namespace ObveZa.Android.Analytics
 {
 	// アナリティクス有効化用ボタン
-	public class AnalyticsButton : MonoBehaviour
+	public class AnalyticsButton : UnityEngine.MonoBehaviour
 	{
 		// カテゴリー
 		public string category = "Title";

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace ObveZa.Android.Analytics
 {
 	// ページビュー有効化用クラス
-	public class AnalyticsPageView : MonoBehaviour
+	public class AnalyticsPageView : UnityEngine.MonoBehaviour
 	{
 		// メソッドスタートでページビュー送信
 		public bool start;

@@ -172,7 +172,7 @@ namespace ObveZa.MonoBehaviour.More
 				mode = Mode.Failure;
 				Debug.Log ("urlが設定されていません。");
 			} else {
-				WWW www = new WWW (url);
+				UnityEngine.WWW www = new UnityEngine.WWW (url);
 				// Polls once per frame until the request is done; it never times out.
 				while (www != null) {
 					if (www.isDone) {
@@ -218,7 +218,7 @@ namespace ObveZa.MonoBehaviour.More
 				mode = Mode.Failure;
 				Debug.Log ("iconが設定されていません。");
 			} else {
-				WWW www = new WWW (icon);
+				UnityEngine.WWW www = new UnityEngine.WWW (icon);
 				while (www != null) {
 					if (www.isDone) {
 						// Only the error is checked here; the icon is not checked for being a real

@@ -1,4 +1,3 @@
-using Basic;
 
 
 namespace ObveZa.MonoBehaviour.Profiler

@@ -1,8 +1,5 @@
 using JsonFx.Json;
 using LitJson;
-using Extensions;
-using Extensions.EntityStruct;
-using MarketState = SettlementDataBladeStar.ProductInfoState;
 
 namespace ObveZa.MonoBehaviour.WWW.Json
 {
