@@ -15,6 +15,7 @@ namespace UnityEngine
 		internal static readonly List<Object> destroyQueue = new List<Object>();
 		internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		internal static AsyncOperation pendingLoad;
+		internal static bool building;
 
 		/// <summary>Registers what loading the scene of that name builds.</summary>
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
@@ -25,7 +26,19 @@ namespace UnityEngine
 			if (!scenes.TryGetValue(name, out Action build)) { Debug.LogError("Level '" + name + "' is not registered"); return; }
 			foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.keepOnLoad).ToList()) DestroyNow(go);
 			Application.loadedLevelName = name;
-			build();
+			Build(build);
+		}
+
+		/// <summary>Runs a builder as a scene load does: every field is set before the first Awake, and
+		/// the new objects wake in the order they were made.</summary>
+		public static void Build(Action build)
+		{
+			var before = new HashSet<GameObject>(objects);
+			building = true;
+			try { build(); }
+			finally { building = false; }
+			foreach (GameObject go in objects.Where(o => !before.Contains(o) && o.transform.parent == null).ToList())
+				if (!go.destroyed && go.activeInHierarchy) ActiveChanged(go, true);
 		}
 
 		/// <summary>Runs one frame of dt seconds of real time.</summary>
@@ -95,6 +108,7 @@ namespace UnityEngine
 		/// and those of its children that follow it.</summary>
 		internal static void ActiveChanged(GameObject go, bool nowActive)
 		{
+			if (building) return;
 			foreach (Component c in go.components.ToArray())
 			{
 				if (!(c is MonoBehaviour mb) || mb.destroyed) continue;

@@ -18,7 +18,13 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool destroyed;
-		public string name { get; set; }
+		string nameValue;
+		/// <summary>A component's name is its GameObject's.</summary>
+		public string name
+		{
+			get { return this is Component c && c.go != null ? c.go.name : nameValue; }
+			set { if (this is Component c && c.go != null) c.go.name = value; else nameValue = value; }
+		}
 
 		static bool IsNull(Object o) { return o is null || o.destroyed; }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
@@ -135,7 +141,7 @@ namespace UnityEngine
 		public GameObject(string name)
 		{
 			this.name = name;
-			transform = new Transform { go = this, name = name };
+			transform = new Transform { go = this };
 			components.Add(transform);
 			Engine.objects.Add(this);
 		}
@@ -173,11 +179,11 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			var c = (Component)Activator.CreateInstance(type, true);
+			Cloner.Fill(c);
 			c.go = this;
-			c.name = name;
 			components.Add(c);
 			if (c is ParticleSystem && GetComponent<Renderer>() == null) AddComponent<ParticleSystemRenderer>();
-			if (c is MonoBehaviour mb && activeInHierarchy) Engine.Activate(mb);
+			if (c is MonoBehaviour mb && activeInHierarchy && !Engine.building) Engine.Activate(mb);
 			return c;
 		}
 
@@ -329,7 +335,6 @@ namespace UnityEngine
 				if (c is Transform) continue;
 				var copy = (Component)Activator.CreateInstance(c.GetType(), true);
 				copy.go = go;
-				copy.name = go.name;
 				if (c is Behaviour b) ((Behaviour)copy).enabledValue = b.enabledValue;
 				go.components.Add(copy);
 				map[c] = copy;
@@ -340,13 +345,39 @@ namespace UnityEngine
 
 		static void CopyFields(object src, object dst, Dictionary<Object, Object> map)
 		{
-			for (Type t = src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+			foreach (FieldInfo f in SerializedFields(src.GetType())) f.SetValue(dst, Copy(f.GetValue(src), map));
+		}
+
+		static IEnumerable<FieldInfo> SerializedFields(Type type)
+		{
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.IsNotSerialized || f.Name.Contains("<")) continue;
-					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null && !IsStandIn(t)) continue;
-					f.SetValue(dst, Copy(f.GetValue(src), map));
+					if (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null || IsStandIn(t)) yield return f;
 				}
+		}
+
+		/// <summary>As Unity's serialiser leaves a new component: serialised strings, lists, arrays and
+		/// [Serializable] objects are never null.</summary>
+		public static void Fill(object o, int depth = 0)
+		{
+			if (depth > 6) return;
+			foreach (FieldInfo f in SerializedFields(o.GetType()))
+			{
+				Type type = f.FieldType;
+				if (f.GetValue(o) != null || typeof(Object).IsAssignableFrom(type) || typeof(Delegate).IsAssignableFrom(type)) continue;
+				object value = null;
+				if (type == typeof(string)) value = "";
+				else if (type.IsArray && type.GetArrayRank() == 1) value = Array.CreateInstance(type.GetElementType(), 0);
+				else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(type);
+				else if (type.IsClass && !type.IsAbstract && type.IsSerializable && type.Namespace?.StartsWith("System") != true && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				{
+					value = Activator.CreateInstance(type, true);
+					Fill(value, depth + 1);
+				}
+				if (value != null) f.SetValue(o, value);
+			}
 		}
 
 		// The stand-ins' own private state (a label's text, a tween's ends) is copied too, as Unity copies

@@ -186,9 +186,13 @@ namespace UnityEngine
 		readonly Task<(byte[] bytes, string error)> request;
 
 		public WWW(string url) : this(url, (WWWForm)null) { }
+		/// <summary>Told of every request: its URL and its form fields.</summary>
+		public static Action<string, string> onRequest;
+
 		public WWW(string url, WWWForm form)
 		{
 			this.url = Rewrite(url);
+			onRequest?.Invoke(this.url, form == null ? "" : string.Join("&", form.fields.Select(f => f.Key + "=" + f.Value)));
 			System.Threading.Interlocked.Increment(ref pending);
 			request = Send(this.url, form);
 		}
