@@ -8,7 +8,7 @@ using Cross.Android;
 using ObveZa.Android.Analytics;
 using ObveZa.MonoBehaviour.More;
 
-static class Scenes
+public static class Scenes
 {
 	public static void Register(bool android)
 	{

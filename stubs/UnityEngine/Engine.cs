@@ -67,10 +67,17 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Runs frames of dt until seconds of real time have passed.</summary>
+		/// <summary>Runs frames of dt until seconds of game time have passed. Frames run faster than
+		/// the clock, so before each frame the loop waits (up to 10 s) for the answers of the HTTP
+		/// requests on their way: a server answers within a frame.</summary>
 		public static void Run(float seconds, float dt = 1f / 60f)
 		{
-			for (float t = 0; t < seconds - 1e-6f; t += dt) Step(dt);
+			for (float t = 0; t < seconds - 1e-6f; t += dt)
+			{
+				var clock = System.Diagnostics.Stopwatch.StartNew();
+				while (WWW.Pending > 0 && clock.Elapsed.TotalSeconds < 10) System.Threading.Thread.Sleep(1);
+				Step(dt);
+			}
 		}
 
 		/// <summary>Every live script of an object that is active, in creation order.</summary>
@@ -159,7 +166,7 @@ namespace UnityEngine
 		/// <summary>Forgets every object, scene and queued work: a fresh player for the next test.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToList()) go.destroyed = true;
+			foreach (GameObject go in objects.Where(o => o.transform.parent == null).ToList()) DestroyNow(go);
 			objects.Clear(); startQueue.Clear(); destroyQueue.Clear(); scenes.Clear();
 			pendingLoad = null;
 			Time.Reset();

@@ -1,0 +1,243 @@
+// J1 (play a stage) and J3 (items), through the stage scene as the host builds it.
+using UnityEngine;
+using Xunit;
+
+public class BoardTests
+{
+	static int Total(BlockManager b) { return b.swapTotal + b.fallTotal + b.releaseTotal + b.releaseFinish; }
+
+	[Fact]
+	public void DragMakingRunOfFiveReleasesItScoresAndRefills()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		Play.PaintFourAndOne(board, 0, 4, 0);
+		StageModeManager game = Play.Stage;
+
+		Program.Execute("swap 4 3 down");
+		Play.Settle();
+
+		Assert.Equal(19, game.restTouch);
+		// The first wave alone scores 5 * 5 * combo 1.
+		Assert.True(game.score.currentValue >= 25, "score " + game.score.currentValue);
+		Assert.True(board.colorReleaseCounts[0] >= 4);
+		// The run of five leaves a rainbow block where the dragged block landed.
+		Assert.Equal((int)BlockManager.Type.SameColorRelease, board.blocks[4, 4].type);
+		Assert.Equal(0, Total(board));
+		Assert.False(board.releaseFlag);
+		foreach (Block b in board.blocks) Assert.Equal(Block.Status.Wait, b.status);
+	}
+
+	[Fact]
+	public void SwapWithoutRunIsUndoneAndCostsNoMove()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		// A move elsewhere keeps the board from being reshuffled.
+		Play.PaintFourAndOne(board, 0, 4, 0);
+		int left = board.blocks[0, 0].blockColor, right = board.blocks[0, 1].blockColor;
+
+		Program.Execute("swap 0 0 right");
+
+		Assert.Equal(left, board.blocks[0, 0].blockColor);
+		Assert.Equal(right, board.blocks[0, 1].blockColor);
+		Assert.Equal(20, Play.Stage.restTouch);
+		Assert.Equal(0, Total(board));
+	}
+
+	[Fact]
+	public void TwoTapsSwapNeighbours()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		Play.PaintFourAndOne(board, 0, 4, 0);
+
+		Program.Execute("tap 4 3");
+		Program.Execute("tap 4 4");
+		Play.Settle();
+
+		Assert.Equal(19, Play.Stage.restTouch);
+		Assert.Equal((int)BlockManager.Type.SameColorRelease, board.blocks[4, 4].type);
+	}
+
+	[Fact]
+	public void RunOfFourMakesLineBlockWhenFourRelease()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		board.blockReleaseCount = 4;
+		// Column 2: colour 0 at rows 3 to 5, and row 6 takes it from its right neighbour.
+		for (int y = 3; y < 6; y++) board.blocks[y, 2].ChangeBlockColor(0);
+		board.blocks[6, 2].ChangeBlockColor(1);
+		board.blocks[6, 3].ChangeBlockColor(0);
+
+		Program.Execute("swap 3 6 left");
+		Play.Settle();
+
+		Assert.Equal((int)BlockManager.Type.LineXRelease, board.blocks[6, 2].type);
+	}
+
+	[Theory]
+	[InlineData((int)BlockManager.Type.LineXRelease, 9)]
+	[InlineData((int)BlockManager.Type.LineYRelease, 9)]
+	[InlineData((int)BlockManager.Type.CrossRelease, 17)]
+	[InlineData((int)BlockManager.Type.Bomb, 9)]
+	public void SpecialBlockReleasesItsArea(int type, int released)
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		board.blocks[4, 4].SetType(type);
+
+		board.blocks[4, 4].ReleaseTweenStart();
+
+		Assert.Equal(released, board.releaseTotal);
+		Play.Settle();
+		Assert.Equal(0, Total(board));
+	}
+
+	[Fact]
+	public void RainbowDummyReleasesEveryBlockOfItsColour()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		int color = board.blocks[0, 0].blockColor;
+		board.blocks[0, 0].SetType((int)BlockManager.Type.AutoReleaseSameColorRelease);
+		int same = 0;
+		foreach (Block b in board.blocks) if (b.blockColor == color) same++;
+
+		board.blocks[0, 0].ReleaseTweenStart();
+
+		Assert.Equal(same, board.releaseTotal);
+	}
+
+	[Fact]
+	public void SlowBlockSlowsTime()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		board.blocks[2, 2].SetType((int)BlockManager.Type.Slow);
+
+		board.blocks[2, 2].ReleaseTweenStart();
+
+		Assert.Equal(0.2f, Time.timeScale);
+		Assert.True(board.slowUI.activeSelf);
+		Play.Settle(12f);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void HintShowsAfterThreeIdleSeconds()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		Play.PaintFourAndOne(board, 0, 4, 0);
+		// Busy for a frame, so the idle scan runs again on the painted board.
+		Program.Execute("swap 0 0 right");
+		Assert.False(board.hintMark.gameObject.activeSelf);
+
+		Play.Settle(3.5f);
+
+		Assert.True(board.hintMark.gameObject.activeSelf);
+		Assert.Equal(4, board.hintBlockA.indexX);
+		Assert.Equal(4, board.hintBlockB.indexX);
+	}
+
+	[Fact]
+	public void BoardWithoutMovesIsReshuffled()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		var before = new int[9, 9];
+		foreach (Block b in board.blocks) before[b.indexY, b.indexX] = b.blockColor;
+
+		Program.Execute("swap 0 0 right");
+
+		int changed = 0;
+		foreach (Block b in board.blocks) if (before[b.indexY, b.indexX] != b.blockColor) changed++;
+		Assert.True(changed > 20, changed + " cells changed");
+	}
+
+	[Fact]
+	public void EnemyMovesAfterSettledMove()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		Play.PaintFourAndOne(board, 0, 4, 0);
+		board.blocks[8, 8].SetType((int)BlockManager.Type.Enemy1);
+
+		Program.Execute("swap 4 3 down");
+		Play.Settle();
+
+		Assert.NotEqual((int)BlockManager.Type.Enemy1, board.blocks[8, 8].type);
+	}
+
+	[Fact]
+	public void PlatesAndClearBlocksCountDown()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(2);
+		int plates = board.plateTotal;
+		// Row 3 of stage 2 lies on plates of life 1 and 2 from x 2 to 6.
+		board.blocks[3, 2].SetType((int)BlockManager.Type.LineXRelease);
+		board.blocks[3, 2].ReleaseTweenStart();
+		Play.Settle();
+		Assert.Equal(plates - 2, board.plateTotal);
+
+		// A clear block that reaches the bottom row is collected.
+		board.blocks[8, 0].ChangeBlockColor(0);
+		board.blocks[8, 0].SetType((int)BlockManager.Type.Clear);
+		board.clearBlockATotal = 1;
+		board.clearBlockAExist = board.clearBlockExist = 1;
+		Play.Settle();
+		Assert.Equal(0, board.clearBlockATotal);
+		Assert.Equal(0, board.clearBlockExist);
+		Assert.Equal(0, Total(board));
+	}
+
+	[Fact]
+	public void HammerReleasesTappedBlockAndSpendsPoint()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		Assert.Equal(1, SaveData.instance.data.hammerPoint);
+
+		Play.Click("HammerButton");
+		Assert.True(board.stopFlag);
+		Program.Execute("tap 3 3");
+
+		Assert.Equal(0, SaveData.instance.data.hammerPoint);
+		Assert.False(board.stopFlag);
+		Assert.True(board.typeReleaseCounts[0] >= 1);
+	}
+
+	[Fact]
+	public void RainbowItemTurnsPlainBlockIntoRainbow()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		SaveData.instance.data.rainbowPoint = 1;
+
+		Play.Click("RainbowButton");
+		Program.Execute("tap 3 3");
+
+		Assert.Equal(0, SaveData.instance.data.rainbowPoint);
+		int rainbows = 0;
+		foreach (Block b in board.blocks) if (b.type == (int)BlockManager.Type.SameColorRelease) rainbows++;
+		Assert.Equal(1, rainbows);
+	}
+
+	[Fact]
+	public void ItemsChosenBeforeStageArePlacedAndSpent()
+	{
+		Play.Fresh();
+		SaveData.instance.data.bombPoint = 2;
+		BlockManager.startCreateBlocks.Add(BlockManager.Type.Bomb);
+
+		BlockManager board = Play.LoadStage(1);
+
+		Assert.Equal(1, SaveData.instance.data.bombPoint);
+		int bombs = 0;
+		foreach (Block b in board.blocks) if (b.type == (int)BlockManager.Type.Bomb) bombs++;
+		Assert.Equal(1, bombs);
+	}
+}
