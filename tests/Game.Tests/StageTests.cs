@@ -1,0 +1,139 @@
+// J2 (goals and result) and J7 (stage data and progress).
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class StageTests
+{
+	/// <summary>Stage 1 with one block of colour 0 left to release, and a move that releases five.</summary>
+	static StageModeManager OneMoveFromClear(int movesLeft)
+	{
+		BlockManager board = Play.LoadStage(1);
+		Play.PaintFourAndOne(board, 0, 4, 0);
+		StageModeManager game = Play.Stage;
+		game.colorRestTotals[0] = 1;
+		game.restTouch = movesLeft;
+		return game;
+	}
+
+	[Theory]
+	[InlineData(9, 3)]
+	[InlineData(8, 2)]
+	[InlineData(3, 1)]
+	public void ClearGivesStarsByMovesLeftSavesThemAndAdvances(int movesLeft, int stars)
+	{
+		Play.StartServer();
+		Play.Fresh();
+		StageModeManager game = OneMoveFromClear(movesLeft);
+
+		Program.Execute("swap 4 3 down");
+		Play.Settle();
+
+		Assert.Equal(new List<int> { stars }, SaveData.instance.data.stageStars);
+		Assert.Equal(2, WorldManager.GetStageNumber());
+		Assert.True(game.resultWindow.gameObject.activeSelf);
+		Assert.Same(game.clearLogo, game.resultWindow.resultLogo);
+		Assert.Equal(1f, game.clearLogo.alpha);
+		Assert.Contains("action_state02=" + stars + "&action_state03=", Play.Requests);
+		Assert.Contains("action_category=4", Play.Requests);
+		Play.StopServer();
+	}
+
+	[Fact]
+	public void OutOfMovesOffersContinueThenGameOver()
+	{
+		Play.Fresh();
+		StageModeManager game = OneMoveFromClear(1);
+		game.colorRestTotals[0] = 50;
+		BlockManager board = Play.Board;
+
+		Program.Execute("swap 4 3 down");
+		Assert.True(game.continueWindow.openFlag);
+		Assert.True(board.stopFlag);
+
+		// A ticket buys five more moves.
+		Play.Click("ContinueButton");
+		Assert.Equal(0, SaveData.instance.data.continuePoint);
+		Assert.Equal(5, game.restTouch);
+		Assert.False(board.stopFlag);
+		Assert.False(game.continueWindow.openFlag);
+
+		// Without a ticket, giving up shows the game over.
+		game.restTouch = 0;
+		board.comboFinishCallMethodList[0].Send();
+		Assert.True(game.continueWindow.openFlag);
+		Play.Click("ContinueButton");
+		Assert.True(Play.Obj("BuyWindow").activeSelf);
+		Play.Click("GiveUpButton");
+		Assert.True(game.resultWindow.gameObject.activeSelf);
+		Assert.Same(game.gameOverLogo, game.resultWindow.resultLogo);
+	}
+
+	[Fact]
+	public void RetrySpendsLifeOrOffersLivesAndBackGoesToStageSelect()
+	{
+		Play.Fresh();
+		Play.LoadStage(1);
+		Play.Stage.SendMessage("OpenGameOver");
+		Engine.Run(0.5f);
+		SaveData.instance.data.chancePoint = 0;
+		Play.Click("RetryButton");
+		Assert.True(Play.Obj("BuyWindow").activeSelf);
+		Assert.Equal("x1", Play.Obj("BuyPrice").GetComponent<UILabel>().text);
+
+		SaveData.instance.data.chancePoint = 2;
+		Play.Click("RetryButton");
+		Assert.Equal(1, SaveData.instance.data.chancePoint);
+		Assert.Equal("Stage", Application.loadedLevelName);
+
+		Play.Stage.SendMessage("OpenGameOver");
+		Play.Click("ResultBack");
+		Assert.Equal("StageSelect000", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void MissionWindowListsTheStageGoals()
+	{
+		Play.Fresh();
+		Program.Execute("stage 3");
+
+		BlockManager board = Play.Board;
+		Assert.Equal(2, board.clearBlockATotal);
+		Assert.Equal(11, board.plateTotal);
+		Assert.Equal(1, board.enemyTotal);
+		Assert.Equal((int)BlockManager.Type.Lock, board.blocks[2, 7].type);
+		Assert.Equal(25, Play.Stage.restTouch);
+		Assert.Equal("x11", Play.Obj("GoalPlate").GetComponentInChildren<UILabel>().text);
+		MessageWindow mission = Play.Obj("MissionWindow").GetComponent<MessageWindow>();
+		Assert.Equal("★Let's break the panel\n★Let's drop the item\n★Let's defeat the enemy\n★Let's turn off the color specified", mission.text);
+		Assert.True(mission.openFlag);
+		Play.Settle(4f);
+		Assert.False(mission.openFlag);
+	}
+
+	[Fact]
+	public void StageDataAndStarsOfEachModeSurviveRestart()
+	{
+		Play.Fresh();
+		Assert.Equal(10, WorldManager.GetStageTotal());
+		Assert.Equal("25", WorldManager.GetStageData(2, StageData.DataOffset.TouchTotal));
+		Assert.Equal(".3.4...6.", WorldManager.GetStageData(2, StageData.DataOffset.Layout).Substring(18, 9));
+
+		WorldManager.worldMode = WorldManager.Mode.Difficult;
+		WorldManager.SetStageNumber(1);
+		StageModeManager.SaveStarData(1, 2);
+		// The first clear on Difficult grants a continue ticket.
+		Assert.Equal(2, SaveData.instance.data.continuePoint);
+		WorldManager.worldMode = WorldManager.Mode.Monday;
+		StageModeManager.SaveStarData(1, 3);
+		WorldManager.SetStageNumber(2);
+		StageModeManager.SaveStarData(2, 1);
+
+		Play.Restart();
+		Assert.Equal(new List<int> { 2 }, SaveData.instance.stageStarsData.difficult);
+		Assert.Equal(new List<int> { 3, 1 }, SaveData.instance.stageStarsData.monday);
+		Assert.Empty(SaveData.instance.data.stageStars);
+		WorldManager.worldMode = WorldManager.Mode.Monday;
+		Assert.Equal(2, WorldManager.GetStageStarsCount());
+	}
+}
