@@ -46,18 +46,46 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void TwoTapsSwapNeighbours()
+	public void TwoTapsSwapNeighboursIntoColumnRun()
 	{
 		Play.Fresh();
 		BlockManager board = Play.LoadStage(1);
-		Play.PaintFourAndOne(board, 0, 4, 0);
+		// Column 4: colour 0 at rows 0 to 3, and row 4 takes it from its right neighbour.
+		for (int y = 0; y < 4; y++) board.blocks[y, 4].ChangeBlockColor(0);
+		board.blocks[4, 4].ChangeBlockColor(1);
+		board.blocks[4, 5].ChangeBlockColor(0);
 
-		Program.Execute("tap 4 3");
+		Program.Execute("tap 5 4");
 		Program.Execute("tap 4 4");
 		Play.Settle();
 
 		Assert.Equal(19, Play.Stage.restTouch);
-		Assert.Equal((int)BlockManager.Type.SameColorRelease, board.blocks[4, 4].type);
+		Assert.True(board.colorReleaseCounts[0] >= 4);
+		Assert.Equal(0, Total(board));
+	}
+
+	[Fact]
+	public void CrossingRunsMakeBomb()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		// Row 4 from x 2 to 6 and column 4 from row 2 to 6 cross at (4, 4); (4, 6) comes from the left.
+		for (int i = 2; i < 7; i++) board.blocks[4, i].ChangeBlockColor(0);
+		for (int y = 2; y < 6; y++) board.blocks[y, 4].ChangeBlockColor(0);
+		board.blocks[6, 4].ChangeBlockColor(1);
+		board.blocks[6, 3].ChangeBlockColor(0);
+
+		Program.Execute("swap 3 6 right");
+		Play.Settle();
+
+		int bombs = 0, rainbows = 0;
+		foreach (Block b in board.blocks)
+		{
+			if (b.type == (int)BlockManager.Type.Bomb) bombs++;
+			if (b.type == (int)BlockManager.Type.SameColorRelease) rainbows++;
+		}
+		Assert.Equal(1, bombs);
+		Assert.Equal(2, rainbows);
 	}
 
 	[Fact]
