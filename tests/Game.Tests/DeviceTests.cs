@@ -54,6 +54,7 @@ public class DeviceTests
 		Notification.SetNotificationSchedule(3, "tick", "title", "text", 10L, 20L);
 		Notification.CancelNotification(3);
 		AlertDialog.Show(0, "T", "M", "OK", null, "", "", "", null, "", "", "", null, "", "", 3, "a");
+		UrlScheme.Open("app://open?", "a b", Play.Obj("Android"), "Opened");
 		ExchangerPluginAndroid.Start("APP", true);
 		ExchangerPluginAndroid.ShowPrelude(false, new ExchangerPluginAndroid.PreludeConfig { IconNumber = 3 });
 		Play.Click("StartButton");
@@ -64,6 +65,7 @@ public class DeviceTests
 		Assert.Contains("cancelNotification(3)", calls);
 		Assert.Contains("com.obveza.utility.Dialog.show(0, T, M, OK, , , , , , , , , , , , 3_a)", calls);
 		Assert.Contains("com.metaps.UnityWrapper.setHandlerName(ExchangerPluginAndroid)", calls);
+		Assert.Contains("com.obveza.utility.UrlScheme.open(app://open?a%20b, Android, Opened)", calls);
 		Assert.Contains("com.metaps.UnityWrapper.start(APP, True)", calls);
 		Assert.Contains("com.metaps.UnityWrapper.showPrelude(False, {'number':3})", calls);
 		Assert.Contains("com.obveza.unityplugin.AnalyticsManager.TrackPageView(UA-HOST-1, Title)", calls);

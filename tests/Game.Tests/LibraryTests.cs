@@ -144,6 +144,11 @@ public class LibraryTests
 		Assert.False(Collection.IsNullOrExist(new[] { 1 }, 0));
 		Assert.True(Collection.IsNullOrExist(new[] { 1 }, 1));
 		Assert.Equal(new[] { 1, 2 }, Collection.ToList(1, 2));
+
+		GameObject labelled = new GameObject("Labelled");
+		labelled.AddComponent<UILabel>();
+		Assert.Single(Cast.GetUpCastList<UIWidget>(null, new GameObject("Bare"), labelled));
+		Assert.Null(Cast.GetUpCastList<UIWidget>(new GameObject("Bare")));
 	}
 
 	[Fact]
