@@ -21,22 +21,13 @@ public class MainManager : MonoBehaviour {
 	int dialogId = -1;
 
 	/// <summary>
-	/// The answer of URL.LoadAdStatus.
+	/// The answer of URL.LoadAdStatus: rows of the ad table with their percentage.
 	/// </summary>
 	public class AdList {
 		public Ad[] list;
 
-		public class Ad {
-			public int id;
-			public int state01;
-			public int state02;
-			public int state03;
-			public int state04;
-			public int state05;
-			public int state06;
+		public class Ad : Cross.AdTable.Status {
 			public int percentage;
-			public string string01;
-			public string string02;
 		}
 	}
 
