@@ -197,10 +197,14 @@ namespace UnityEngine
 			}
 		}
 
-		internal void Resume() { if (!done && Ready()) Step(); }
+		int lastStep = -1;
+
+		/// <summary>A yield resumes in a later frame; only WaitForEndOfFrame resumes in the same one.</summary>
+		internal void Resume() { if (!done && (lastStep != Time.frameCount || waitFor is WaitForEndOfFrame) && Ready()) Step(); }
 
 		internal void Step()
 		{
+			lastStep = Time.frameCount;
 			waitFor = null;
 			while (routines.Count > 0)
 			{
