@@ -27,10 +27,7 @@ namespace UnityEngine
 	{
 		public bool isPlaying { get; private set; }
 		public float pitch { get; set; } = 1f;
-		public float volume { get; set; } = 1f;
-		/// <summary>How often Play was asked for, which the host shows.</summary>
-		public int playCount { get; private set; }
-		public void Play() { isPlaying = true; playCount++; }
+		public void Play() { isPlaying = true; }
 		public void PlayDelayed(float delay) { Play(); }
 		public void Stop() { isPlaying = false; }
 	}

@@ -58,7 +58,6 @@ namespace UnityEngine
 			ForEachScript(mb => { foreach (var co in mb.coroutines.ToArray()) if (!(co.waitFor is WaitForEndOfFrame)) co.Resume(); });
 			ForEachScript(mb => mb.Call("LateUpdate"));
 			ForEachScript(mb => { foreach (var co in mb.coroutines.ToArray()) if (co.waitFor is WaitForEndOfFrame) co.Resume(); });
-			Input.EndFrame();
 			while (destroyQueue.Count > 0)
 			{
 				Object o = destroyQueue[0];
@@ -192,7 +191,6 @@ namespace UnityEngine
 				case WWW www: return www.isDone;
 				case AsyncOperation op: return op.isDone;
 				case Coroutine co: return co.done;
-				case WaitForSeconds w: return Time.time >= w.until;
 				default: return true;
 			}
 		}
@@ -221,17 +219,11 @@ namespace UnityEngine
 
 	public class YieldInstruction { }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction
-	{
-		internal readonly float until;
-		public WaitForSeconds(float seconds) { until = Time.time + seconds; }
-	}
 
 	public class AsyncOperation : YieldInstruction
 	{
 		internal string sceneName;
 		public bool isDone { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public float progress { get { return isDone ? 1f : 0.9f; } }
 	}
 }

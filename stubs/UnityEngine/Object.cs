@@ -36,7 +36,6 @@ namespace UnityEngine
 
 		/// <summary>Destroyed at the end of the frame, as Unity does.</summary>
 		public static void Destroy(Object o) { if (!IsNull(o)) Engine.destroyQueue.Add(o); }
-		public static void DestroyImmediate(Object o) { Engine.DestroyNow(o); }
 		public static void DontDestroyOnLoad(Object o)
 		{
 			GameObject go = o as GameObject ?? (o as Component)?.gameObject;
@@ -249,7 +248,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform Find(string path) { return FindChild(path); }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		Vector3 lossyScale { get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); } }

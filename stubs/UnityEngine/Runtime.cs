@@ -60,7 +60,6 @@ namespace UnityEngine
 			keysDown.UnionWith(keysQueued);
 			keysQueued.Clear();
 		}
-		internal static void EndFrame() { }
 		internal static void Reset() { held = wasHeld = pressedThisFrame = releasedThisFrame = false; keysQueued.Clear(); keysDown.Clear(); mousePosition = Vector3.zero; }
 	}
 
@@ -74,7 +73,6 @@ namespace UnityEngine
 	{
 		public static Action<string> output = Console.WriteLine;
 		public static void Log(object message) { output(message?.ToString()); }
-		public static void LogWarning(object message) { output("Warning: " + message); }
 		public static void LogError(object message) { output("Error: " + message); }
 	}
 
@@ -98,7 +96,6 @@ namespace UnityEngine
 			Engine.pendingLoad = op;
 			return op;
 		}
-		public static void LoadLevel(string name) { Engine.LoadScene(name); }
 
 		public static void Quit()
 		{
@@ -148,7 +145,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 		public static void SetFloat(string key, float value) { Set(key, value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
