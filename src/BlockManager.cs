@@ -1825,8 +1825,8 @@ public class BlockManager : MonoBehaviour {
 					if(blockAttributeList[j].specialCreateSameX<= same && !specialBlockFlag){
 					
 						// ブロック交換した箇所だったら特殊消しブロックを入れる
-						if((blocks[y,x-i-1].indexX == swapBlockPrev.indexX && blocks[y,x-i-1].indexY ==  swapBlockPrev.indexY)
-						   ||(blocks[y,x-i-1].indexX == catchBlockPrev.indexX && blocks[y,x-i-1].indexY ==  catchBlockPrev.indexY)
+						if((swapBlockPrev != null && blocks[y,x-i-1].indexX == swapBlockPrev.indexX && blocks[y,x-i-1].indexY ==  swapBlockPrev.indexY)
+						   ||(catchBlockPrev != null && blocks[y,x-i-1].indexX == catchBlockPrev.indexX && blocks[y,x-i-1].indexY ==  catchBlockPrev.indexY)
 						   ||(i == same-1)
 						   ){
 							// The match is by index because BlockSwap moves contents, not Block
@@ -1866,8 +1866,8 @@ public class BlockManager : MonoBehaviour {
 					if(blockAttributeList[j].specialCreateSameY<= same && !specialBlockFlag){
 						
 						// ブロック交換した箇所だったら特殊消しブロックを入れる
-						if((blocks[y-i-1,x].indexX == swapBlockPrev.indexX && blocks[y-i-1,x].indexY ==  swapBlockPrev.indexY)
-						   ||(blocks[y-i-1,x].indexX == catchBlockPrev.indexX && blocks[y-i-1,x].indexY ==  catchBlockPrev.indexY)
+						if((swapBlockPrev != null && blocks[y-i-1,x].indexX == swapBlockPrev.indexX && blocks[y-i-1,x].indexY ==  swapBlockPrev.indexY)
+						   ||(catchBlockPrev != null && blocks[y-i-1,x].indexX == catchBlockPrev.indexX && blocks[y-i-1,x].indexY ==  catchBlockPrev.indexY)
 						   ||(i == same-1)
 						   ){
 							blocks[y-i-1,x].TypeChangeTweenStart(j);

@@ -137,6 +137,7 @@ public static class Scenes
 		mode.window = Window<MessageWindow>("ModeWindow", ui);
 		mode.stageButton = Button("StartButton", mode.window.gameObject, null, null, "StageSelect000");
 		mode.stageButton.gameObject.AddComponent<AnalyticsButton>();
+		mode.stageButton.gameObject.AddComponent<WorldModeButton>().mode = WorldManager.Mode.Normal;
 		mode.window.textMesh.text = "Start";
 
 		var setting = Add<Setting>("Setting", ui);
@@ -173,13 +174,13 @@ public static class Scenes
 		var events = Add<EventWindow>("EventMenu", ui);
 		events.eventWindow = Window<MessageWindow>("EventWindow", ui);
 		var list = events.eventWindow.gameObject;
-		events.saturdaySundayButton = EventButton("SaturdaySundayButton", list);
-		events.mondayButton = EventButton("MondayButton", list);
-		events.tuesdayButton = EventButton("TuesdayButton", list);
-		events.wednesdayButton = EventButton("WednesdayButton", list);
-		events.thursdayButton = EventButton("ThursdayButton", list);
-		events.fridayButton = EventButton("FridayButton", list);
-		events.event1Button = EventButton("EventButton", list);
+		events.saturdaySundayButton = EventButton("SaturdaySundayButton", list, WorldManager.Mode.SaturdaySunday);
+		events.mondayButton = EventButton("MondayButton", list, WorldManager.Mode.Monday);
+		events.tuesdayButton = EventButton("TuesdayButton", list, WorldManager.Mode.Tuesday);
+		events.wednesdayButton = EventButton("WednesdayButton", list, WorldManager.Mode.Wednesday);
+		events.thursdayButton = EventButton("ThursdayButton", list, WorldManager.Mode.Thursday);
+		events.fridayButton = EventButton("FridayButton", list, WorldManager.Mode.Friday);
+		events.event1Button = EventButton("EventButton", list, WorldManager.Mode.Event1);
 		events.eventWorldButton = Obj("EventWorldButton", ui, false);
 		events.eventWorldButtonSprite = Add<UISprite>("EventWorldSprite", events.eventWorldButton);
 		events.eventWorldButtonSprite.gameObject.AddComponent<BoxCollider>();
@@ -209,11 +210,12 @@ public static class Scenes
 		gift.elementVolume = 3;
 	}
 
-	/// <summary>An event list button with its Title, Date and Icon children.</summary>
-	static GameObject EventButton(string name, GameObject parent)
+	/// <summary>An event list button with its Title, Date and Icon children: it enters its mode and
+	/// loads the stage select.</summary>
+	static GameObject EventButton(string name, GameObject parent, WorldManager.Mode mode)
 	{
-		var button = Obj(name, parent);
-		button.AddComponent<BoxCollider>();
+		var button = Button(name, parent, null, null, "StageSelect000").gameObject;
+		button.AddComponent<WorldModeButton>().mode = mode;
 		Add<UILabel>("Title", button);
 		Add<UILabel>("Date", button);
 		Add<UISprite>("Icon", button);
@@ -239,6 +241,7 @@ public static class Scenes
 		board.eyeCamera = camera;
 		board.blockOffsetX = 60;
 		board.blockOffsetY = 60;
+		board.blockReleaseCount = 3;
 		board.addTimeBlockProbability = 5;
 		board.particleMaterials = Materials("particle", 5);
 		board.sameColorReleaseParticeMaterial = new Material("rainbow");
@@ -267,9 +270,16 @@ public static class Scenes
 		board.slowTimeLogo = Add<UISprite>("SlowLogo", board.slowUI);
 		board.slowParticle = Add<ParticleSystem>("SlowParticle", ui);
 		board.Moves5Left = Obj("Moves5Left", ui, false);
-		board.Moves5Left.AddComponent<TweenScale>().enabled = false;
-		board.Moves5Left.AddComponent<TweenAlpha>().enabled = false;
-		Add<UILabel>("Moves5LeftLabel", board.Moves5Left).text = "5 moves left";
+		board.Moves5Left.AddComponent<UILabel>().text = "5 moves left";
+		var bannerScale = board.Moves5Left.AddComponent<TweenScale>();
+		bannerScale.from = new Vector3(2, 2, 1);
+		bannerScale.enabled = false;
+		var bannerFade = board.Moves5Left.AddComponent<TweenAlpha>();
+		bannerFade.duration = 2f;
+		bannerFade.to = 0;
+		bannerFade.eventReceiver = board.gameObject;
+		bannerFade.callWhenFinished = "FinishMoves5Left";
+		bannerFade.enabled = false;
 
 		// One cell, which CreateBlocks copies 81 times.
 		var grid = Obj("Board", ui);
@@ -392,13 +402,15 @@ public static class Scenes
 		buy.buySccessMethodList = new List<CallMethod>();
 		buy.buyCloseMethodList = new List<CallMethod>();
 		Button("BuyClose", buyWindow.gameObject, buyWindow, "Close");
+		buyWindow.closeFinishMethodList.Add(CrossCall(game, "StopFinishWindowClose"));
 
 		game.hammerIcon = ItemButton("HammerButton", ui, buy, BuyDiamondButton.ItemType.Hammer, game, "OnClickHammerButton");
-		Add<BreathMove>("HammerIcon", game.hammerIcon.gameObject);
+		Add<BreathMove>("HammerIcon", game.hammerIcon.gameObject).rotMoveSpeed = new Vector3(0, 0, 10);
 		game.restHammerText = Add<UILabel>("Hammers", ui);
 		game.hammerParticle = Add<ParticleSystem>("HammerParticle", ui);
 		game.rainbowButton = ItemButton("RainbowButton", ui, buy, BuyDiamondButton.ItemType.Rainbow, game, "OnClickRainbowButton");
 		game.rainbowSprite = Add<BreathMove>("RainbowIcon", game.rainbowButton.gameObject);
+		game.rainbowSprite.rotMoveSpeed = new Vector3(0, 0, 10);
 		game.restRainbowText = Add<UILabel>("Rainbows", ui);
 		game.continueTicketBuyButton = ItemButton("TicketBuyButton", ui, buy, BuyDiamondButton.ItemType.ContinueTicket, null, null);
 		game.continueTicketBuyButton.directFlag = true;
@@ -408,7 +420,7 @@ public static class Scenes
 		Add<UISprite>("GetItemSprite", game.itemGetWindow.gameObject);
 		Add<UILabel>("GetItemName", game.itemGetWindow.gameObject);
 		Add<UILabel>("GetPowerText", game.itemGetWindow.gameObject);
-		Button("ItemGetButton", game.itemGetWindow.gameObject, game, "GetDiamond");
+		Button("ItemGetButton", game.itemGetWindow.gameObject, game, "GetDiamond").sendObjects.Add(new TouchMessage.SendObject(game.itemGetWindow.gameObject, "Close", ""));
 
 		var mission = Add<MissionWindow>("Mission", ui);
 		mission.window = Window<MessageWindow>("MissionWindow", ui);

@@ -7,7 +7,7 @@ namespace Community.CsharpSqlite
 
 	public class Sqlite3
 	{
-		public const int SQLITE_OK = 0, SQLITE_ERROR = 1;
+		public const int SQLITE_ERROR = 1;
 
 		public class sqlite3
 		{

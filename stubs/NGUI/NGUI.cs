@@ -43,25 +43,27 @@ public class UIRoot : MonoBehaviour
 public class UIDragPanelContents : MonoBehaviour { }
 
 /// <summary>Runs from the start to the end value over duration while enabled; Play(true) plays it
-/// forward, Play(false) back, Reset returns it to the start of its direction.</summary>
+/// forward, Play(false) back, Reset returns it to the start of its direction. At the end it sends
+/// callWhenFinished to eventReceiver.</summary>
 public abstract class UITweener : MonoBehaviour
 {
 	public float duration = 1f;
-	public float delay;
+	public GameObject eventReceiver;
+	public string callWhenFinished;
 	[SerializeField] float factor;
 	[SerializeField] bool forward = true;
-	float waited;
 
-	public void Play(bool forward) { this.forward = forward; waited = 0; enabled = true; }
-	public void Reset() { factor = forward ? 0 : 1; waited = 0; Sample(factor); }
+	public void Play(bool forward) { this.forward = forward; enabled = true; }
+	public void Reset() { factor = forward ? 0 : 1; Sample(factor); }
 
 	void Update()
 	{
-		if (waited < delay) { waited += Time.deltaTime; return; }
 		float step = duration <= 0 ? 1 : Time.deltaTime / duration;
 		factor = Mathf.Clamp01(factor + (forward ? step : -step));
 		Sample(factor);
-		if (forward ? factor >= 1 : factor <= 0) enabled = false;
+		if (forward ? factor < 1 : factor > 0) return;
+		enabled = false;
+		if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 	}
 
 	protected abstract void Sample(float factor);

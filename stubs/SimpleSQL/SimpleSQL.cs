@@ -36,7 +36,6 @@ namespace SimpleSQL
 		public List<T> Query<T>(string sql, params object[] args) where T : new() { return Connection.Query<T>(sql, args); }
 		public int Execute(string sql, params object[] args) { return Connection.Execute(sql, args); }
 
-		public void Close() { connection?.Close(); connection = null; }
-		void OnDestroy() { Close(); }
+		void OnDestroy() { connection?.Close(); connection = null; }
 	}
 }

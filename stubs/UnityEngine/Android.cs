@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		/// <summary>Every call that reached the device, as "Class.method(arg, ...)".</summary>
 		public static readonly List<string> calls = new List<string>();
@@ -43,7 +43,6 @@ namespace UnityEngine
 		public T Call<T>(string method, params object[] args) { Record(method, args); return Answer<T>(method); }
 		public void CallStatic(string method, params object[] args) { Record(method, args); }
 		public T CallStatic<T>(string method, params object[] args) { Record(method, args); return Answer<T>(method); }
-		public void Dispose() { }
 
 		internal static void Reset() { calls.Clear(); answers.Clear(); onCall = null; }
 	}

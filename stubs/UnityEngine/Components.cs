@@ -5,14 +5,14 @@ using System;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { ARGB32, RGBA32, RGB24 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum TextureFormat { ARGB32 }
+	public enum FilterMode { Trilinear }
 
 	public class Camera : Behaviour
 	{
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		/// <summary>Half the view's height in world units; by default one world unit is one pixel.</summary>
-		public float orthographicSize { get; set; } = Screen.height / 2f;
+		public float orthographicSize { get; } = Screen.height / 2f;
 
 		/// <summary>The orthographic mapping: the camera's position is the middle of its viewport.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 world)
@@ -42,7 +42,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public Material material { get; set; }
-		public bool enabled { get; set; } = true;
 	}
 	public class MeshRenderer : Renderer { }
 	/// <summary>Unity adds one beside every ParticleSystem.</summary>

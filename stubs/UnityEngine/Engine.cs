@@ -207,7 +207,10 @@ namespace UnityEngine
 			while (routines.Count > 0)
 			{
 				IEnumerator top = routines.Peek();
-				if (!top.MoveNext()) { routines.Pop(); continue; }
+				bool more;
+				try { more = top.MoveNext(); }
+				catch (Exception e) { Debug.LogError(e); routines.Clear(); break; }
+				if (!more) { routines.Pop(); continue; }
 				if (top.Current is IEnumerator nested) { routines.Push(nested); continue; }
 				waitFor = top.Current;
 				return;

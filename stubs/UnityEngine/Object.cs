@@ -119,7 +119,7 @@ namespace UnityEngine
 			co.Step();
 			return co;
 		}
-		public void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
+		internal void StopAllCoroutines() { foreach (var c in coroutines) c.done = true; coroutines.Clear(); }
 
 		internal bool Call(string message, params object[] args) { return Messages.Invoke(this, message, args); }
 		internal void Enable()
@@ -297,7 +297,8 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				// As Unity does, the exception is logged and the other scripts go on.
+				Debug.LogError(e.InnerException);
 			}
 			return true;
 		}

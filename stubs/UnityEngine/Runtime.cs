@@ -11,8 +11,8 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Escape, Menu, Space, Return }
-	public enum RuntimePlatform { WindowsEditor, OSXEditor, LinuxPlayer, Android, IPhonePlayer }
+	public enum KeyCode { None, Escape, Menu }
+	public enum RuntimePlatform { LinuxPlayer, Android }
 
 	public static class Time
 	{
@@ -127,15 +127,18 @@ namespace UnityEngine
 						foreach (string line in File.ReadAllLines(file))
 						{
 							int tab = line.IndexOf('\t');
-							if (tab > 0) values[Unescape(line.Substring(0, tab))] = Unescape(line.Substring(tab + 1));
+							if (tab >= 0) values[Unescape(line.Substring(0, tab))] = Unescape(line.Substring(tab + 1));
 						}
 				}
 				return values;
 			}
 		}
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "prefs.txt"); } }
-		static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n"); }
-		static string Unescape(string s) { return s.Replace("\\n", "\n").Replace("\\t", "\t").Replace("\\\\", "\\"); }
+		static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
+		static string Unescape(string s)
+		{
+			return System.Text.RegularExpressions.Regex.Replace(s, @"\\(.)", m => m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value == "t" ? "\t" : m.Groups[1].Value == "r" ? "\r" : m.Groups[1].Value);
+		}
 		static void Set(string key, string value) { Values[key] = value; Save(); }
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
@@ -156,7 +159,7 @@ namespace UnityEngine
 	/// TextAsset. The folder is Resources beside the program unless the host sets another.</summary>
 	public static class Resources
 	{
-		public static string path { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+		public static string path { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");
 
 		public static Object Load(string name)
 		{
@@ -175,7 +178,7 @@ namespace UnityEngine
 
 	/// <summary>An HTTP request that runs in the background; isDone turns true when the answer (or the
 	/// error) has arrived.</summary>
-	public sealed class WWW : IDisposable
+	public sealed class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		static int pending;
@@ -239,6 +242,5 @@ namespace UnityEngine
 				return t;
 			}
 		}
-		public void Dispose() { }
 	}
 }

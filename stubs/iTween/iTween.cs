@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInCirc, easeOutCirc, easeInBack, easeOutBack, easeOutBounce, easeOutExpo }
+	public enum EaseType { linear, easeOutQuad, easeInCubic, easeInOutCubic, easeInCirc, easeOutCirc, easeInBack, easeOutBack, easeOutBounce, easeOutExpo }
 
 	enum Kind { Move, Scale, Rotate }
 
@@ -109,8 +109,7 @@ public class iTween : MonoBehaviour
 		if (args.ContainsKey("oncomplete"))
 		{
 			var receiver = args.ContainsKey("oncompletetarget") ? (GameObject)args["oncompletetarget"] : gameObject;
-			object param = args.ContainsKey("oncompleteparams") ? args["oncompleteparams"] : null;
-			if (receiver != null) receiver.SendMessage((string)args["oncomplete"], param, SendMessageOptions.DontRequireReceiver);
+			if (receiver != null) receiver.SendMessage((string)args["oncomplete"], null, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -120,11 +119,8 @@ public class iTween : MonoBehaviour
 		switch (type)
 		{
 			case EaseType.linear: return t;
-			case EaseType.easeInQuad: return t * t;
 			case EaseType.easeOutQuad: return t * (2 - t);
-			case EaseType.easeInOutQuad: return t < 0.5f ? 2 * t * t : -1 + (4 - 2 * t) * t;
 			case EaseType.easeInCubic: return t * t * t;
-			case EaseType.easeOutCubic: t -= 1; return t * t * t + 1;
 			case EaseType.easeInOutCubic: return t < 0.5f ? 4 * t * t * t : (t - 1) * (2 * t - 2) * (2 * t - 2) + 1;
 			case EaseType.easeInCirc: return 1 - (float)Math.Sqrt(1 - t * t);
 			case EaseType.easeOutCirc: t -= 1; return (float)Math.Sqrt(1 - t * t);

@@ -7,42 +7,53 @@ public class BoardTests
 	static int Total(BlockManager b) { return b.swapTotal + b.fallTotal + b.releaseTotal + b.releaseFinish; }
 
 	[Fact]
-	public void DragMakingRunOfFiveReleasesItScoresAndRefills()
+	public void DragMakingRunOfThreeReleasesItScoresAndRefills()
 	{
 		Play.Fresh();
 		BlockManager board = Play.LoadStage(1);
-		Play.PaintFourAndOne(board, 0, 4, 0);
+		Play.PaintRun(board, 0, 4, 0, 3);
 		StageModeManager game = Play.Stage;
 
-		Program.Execute("swap 4 3 down");
+		Program.Execute("swap 2 3 down");
 		Play.Settle();
 
 		Assert.Equal(19, game.restTouch);
-		// The first wave alone scores 5 * 5 * combo 1.
-		Assert.True(game.score.currentValue >= 25, "score " + game.score.currentValue);
-		Assert.True(board.colorReleaseCounts[0] >= 4);
-		// The run of five leaves a rainbow block where the dragged block landed.
-		Assert.Equal((int)BlockManager.Type.SameColorRelease, board.blocks[4, 4].type);
+		// The stage scene releases runs of 3: 3 * 3 * combo 1.
+		Assert.Equal(9, game.score.currentValue);
+		Assert.Equal(3, board.colorReleaseCounts[0]);
 		Assert.Equal(0, Total(board));
 		Assert.False(board.releaseFlag);
 		foreach (Block b in board.blocks) Assert.Equal(Block.Status.Wait, b.status);
 	}
 
 	[Fact]
-	public void SwapWithoutRunIsUndoneAndCostsNoMove()
+	public void SwapMakingRunShorterThanTheCountIsUndoneAndCostsNoMove()
 	{
 		Play.Fresh();
 		BlockManager board = Play.LoadStage(1);
 		// A move elsewhere keeps the board from being reshuffled.
-		Play.PaintFourAndOne(board, 0, 4, 0);
-		int left = board.blocks[0, 0].blockColor, right = board.blocks[0, 1].blockColor;
+		Play.PaintRun(board, 0, 6, 0, 3);
+		Play.PaintRun(board, 0, 2, 0, 2);
 
-		Program.Execute("swap 0 0 right");
+		Program.Execute("swap 1 1 down");
 
-		Assert.Equal(left, board.blocks[0, 0].blockColor);
-		Assert.Equal(right, board.blocks[0, 1].blockColor);
+		Assert.Equal(0, board.blocks[1, 1].blockColor);
+		Assert.Equal(1, board.blocks[2, 1].blockColor);
 		Assert.Equal(20, Play.Stage.restTouch);
 		Assert.Equal(0, Total(board));
+	}
+
+	[Fact]
+	public void RunOfFiveLeavesRainbowBlockWhereTheDraggedBlockLanded()
+	{
+		Play.Fresh();
+		BlockManager board = Play.LoadStage(1);
+		Play.PaintRun(board, 0, 4, 0, 5);
+
+		Program.Execute("swap 4 3 down");
+		Play.Settle();
+
+		Assert.Equal((int)BlockManager.Type.SameColorRelease, board.blocks[4, 4].type);
 	}
 
 	[Fact]
@@ -50,8 +61,8 @@ public class BoardTests
 	{
 		Play.Fresh();
 		BlockManager board = Play.LoadStage(1);
-		// Column 4: colour 0 at rows 0 to 3, and row 4 takes it from its right neighbour.
-		for (int y = 0; y < 4; y++) board.blocks[y, 4].ChangeBlockColor(0);
+		// Column 4: colour 0 at rows 2 and 3, and row 4 takes it from its right neighbour.
+		for (int y = 2; y < 4; y++) board.blocks[y, 4].ChangeBlockColor(0);
 		board.blocks[4, 4].ChangeBlockColor(1);
 		board.blocks[4, 5].ChangeBlockColor(0);
 
@@ -60,7 +71,7 @@ public class BoardTests
 		Play.Settle();
 
 		Assert.Equal(19, Play.Stage.restTouch);
-		Assert.True(board.colorReleaseCounts[0] >= 4);
+		Assert.True(board.colorReleaseCounts[0] >= 3);
 		Assert.Equal(0, Total(board));
 	}
 
@@ -69,31 +80,25 @@ public class BoardTests
 	{
 		Play.Fresh();
 		BlockManager board = Play.LoadStage(1);
-		// Row 4 from x 2 to 6 and column 4 from row 2 to 6 cross at (4, 4); (4, 6) comes from the left.
-		for (int i = 2; i < 7; i++) board.blocks[4, i].ChangeBlockColor(0);
-		for (int y = 2; y < 6; y++) board.blocks[y, 4].ChangeBlockColor(0);
-		board.blocks[6, 4].ChangeBlockColor(1);
-		board.blocks[6, 3].ChangeBlockColor(0);
+		// An L of three: row 4 from x 2 and column 4 from row 2 meet at (4, 4), which comes from the right.
+		for (int i = 2; i < 4; i++) board.blocks[4, i].ChangeBlockColor(0);
+		for (int y = 2; y < 4; y++) board.blocks[y, 4].ChangeBlockColor(0);
+		board.blocks[4, 4].ChangeBlockColor(1);
+		board.blocks[4, 5].ChangeBlockColor(0);
 
-		Program.Execute("swap 3 6 right");
+		Program.Execute("swap 5 4 left");
 		Play.Settle();
 
-		int bombs = 0, rainbows = 0;
-		foreach (Block b in board.blocks)
-		{
-			if (b.type == (int)BlockManager.Type.Bomb) bombs++;
-			if (b.type == (int)BlockManager.Type.SameColorRelease) rainbows++;
-		}
+		int bombs = 0;
+		foreach (Block b in board.blocks) if (b.type == (int)BlockManager.Type.Bomb) bombs++;
 		Assert.Equal(1, bombs);
-		Assert.Equal(2, rainbows);
 	}
 
 	[Fact]
-	public void RunOfFourMakesLineBlockWhenFourRelease()
+	public void RunOfFourMakesLineBlock()
 	{
 		Play.Fresh();
 		BlockManager board = Play.LoadStage(1);
-		board.blockReleaseCount = 4;
 		// Column 2: colour 0 at rows 3 to 5, and row 6 takes it from its right neighbour.
 		for (int y = 3; y < 6; y++) board.blocks[y, 2].ChangeBlockColor(0);
 		board.blocks[6, 2].ChangeBlockColor(1);
@@ -158,7 +163,7 @@ public class BoardTests
 	{
 		Play.Fresh();
 		BlockManager board = Play.LoadStage(1);
-		Play.PaintFourAndOne(board, 0, 4, 0);
+		Play.PaintRun(board, 0, 4, 0, 3);
 		// Busy for a frame, so the idle scan runs again on the painted board.
 		Program.Execute("swap 0 0 right");
 		Assert.False(board.hintMark.gameObject.activeSelf);
@@ -166,8 +171,8 @@ public class BoardTests
 		Play.Settle(3.5f);
 
 		Assert.True(board.hintMark.gameObject.activeSelf);
-		Assert.Equal(4, board.hintBlockA.indexX);
-		Assert.Equal(4, board.hintBlockB.indexX);
+		Assert.Equal(2, board.hintBlockA.indexX);
+		Assert.Equal(2, board.hintBlockB.indexX);
 	}
 
 	[Fact]
@@ -190,10 +195,10 @@ public class BoardTests
 	{
 		Play.Fresh();
 		BlockManager board = Play.LoadStage(1);
-		Play.PaintFourAndOne(board, 0, 4, 0);
+		Play.PaintRun(board, 0, 4, 0, 3);
 		board.blocks[8, 8].SetType((int)BlockManager.Type.Enemy1);
 
-		Program.Execute("swap 4 3 down");
+		Program.Execute("swap 2 3 down");
 		Play.Settle();
 
 		Assert.NotEqual((int)BlockManager.Type.Enemy1, board.blocks[8, 8].type);
@@ -223,19 +228,23 @@ public class BoardTests
 	}
 
 	[Fact]
-	public void HammerReleasesTappedBlockAndSpendsPoint()
+	public void HammerAsFirstMoveReleasesTappedBlockAndTheRunItsFallMakes()
 	{
 		Play.Fresh();
 		BlockManager board = Play.LoadStage(1);
 		Assert.Equal(1, SaveData.instance.data.hammerPoint);
+		// Colour 0 at (1..3, 4) and above (4, 4): the hit drops it into a run of four.
+		for (int x = 1; x < 4; x++) board.blocks[4, x].ChangeBlockColor(0);
+		board.blocks[3, 4].ChangeBlockColor(0);
 
 		Play.Click("HammerButton");
 		Assert.True(board.stopFlag);
-		Program.Execute("tap 3 3");
+		Program.Execute("tap 4 4");
 
 		Assert.Equal(0, SaveData.instance.data.hammerPoint);
 		Assert.False(board.stopFlag);
-		Assert.True(board.typeReleaseCounts[0] >= 1);
+		Assert.True(board.typeReleaseCounts[0] >= 4);
+		Assert.Equal((int)BlockManager.Type.LineYRelease, board.blocks[4, 1].type);
 	}
 
 	[Fact]

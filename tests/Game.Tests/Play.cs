@@ -63,6 +63,8 @@ public static class Play
 		SetStatic(typeof(WorldManager), "stageNumber", -1);
 		WorldManager.worldMode = WorldManager.Mode.Normal;
 		BlockManager.startCreateBlocks.Clear();
+		// PlayerPrefs are read back from their file.
+		SetStatic(typeof(PlayerPrefs), "values", null);
 		Application.persistentDataPath = dir;
 		Application.platform = android ? RuntimePlatform.Android : RuntimePlatform.LinuxPlayer;
 		AndroidJavaObject.answers["getCountryCode"] = country;
@@ -106,13 +108,13 @@ public static class Play
 		return board;
 	}
 
-	/// <summary>Row y gets colour c at x0..x0+3 and a different colour at x0+4, with c just above
-	/// that cell: dragging it down makes a run of five.</summary>
-	public static void PaintFourAndOne(BlockManager board, int x0, int y, int c)
+	/// <summary>Row y gets colour c at x0..x0+length-2 and a different colour at x0+length-1, with c
+	/// just above that cell: dragging it down makes a run of that length.</summary>
+	public static void PaintRun(BlockManager board, int x0, int y, int c, int length)
 	{
-		for (int x = x0; x < x0 + 4; x++) board.blocks[y, x].ChangeBlockColor(c);
-		board.blocks[y, x0 + 4].ChangeBlockColor((c + 1) % 5);
-		board.blocks[y - 1, x0 + 4].ChangeBlockColor(c);
+		for (int x = x0; x < x0 + length - 1; x++) board.blocks[y, x].ChangeBlockColor(c);
+		board.blocks[y, x0 + length - 1].ChangeBlockColor((c + 1) % 5);
+		board.blocks[y - 1, x0 + length - 1].ChangeBlockColor(c);
 	}
 
 	public static void Settle(float seconds = 3f) { Engine.Run(seconds); }

@@ -43,10 +43,14 @@ public class ShopTests
 		SaveData.instance.data.hammerPoint = 0;
 
 		Play.Click("HammerButton");
+		Assert.True(Play.Board.stopFlag);
 		Play.Click("BuyButton");
 
 		Assert.True(Play.Obj("DiamondShopWindow").activeSelf);
 		Assert.Equal(0, SaveData.instance.data.hammerPoint);
+		// Closing the buy window lets play go on.
+		Play.Click("BuyClose");
+		Assert.False(Play.Board.stopFlag);
 	}
 
 	/// <summary>No tickets and no diamonds: the continue prompt's buy window is the direct one.</summary>
@@ -65,7 +69,7 @@ public class ShopTests
 		Play.Fresh(true);
 		BuyTicketWithMoney();
 
-		Assert.Contains(AndroidJavaObject.calls, c => c == "billing.BillingPlugin.purchase(0, ContinueTicket)");
+		Assert.Contains(AndroidJavaObject.calls, c => c == "billing.BillingPlugin.purchase(0, " + ProductList.CONTINUE_TICKET + ")");
 		Assert.Equal(0, SaveData.instance.data.continuePoint);
 		Assert.True(Play.Obj("BuyWindow").activeSelf);
 	}
@@ -80,7 +84,7 @@ public class ShopTests
 
 		Assert.Equal(1, SaveData.instance.data.continuePoint);
 		Assert.Null(Play.Obj("BuyWindow"));
-		Assert.Contains("insertUserPurchase device_id=&pruduct_id=ContinueTicket&order_number=ORDER-7", Play.Requests);
+		Assert.Contains("insertUserPurchase device_id=&pruduct_id=" + ProductList.CONTINUE_TICKET + "&order_number=ORDER-7", Play.Requests);
 		Play.StopServer();
 	}
 

@@ -5,11 +5,11 @@ using Xunit;
 
 public class StageTests
 {
-	/// <summary>Stage 1 with one block of colour 0 left to release, and a move that releases five.</summary>
+	/// <summary>Stage 1 with one block of colour 0 left to release, and a move that releases three.</summary>
 	static StageModeManager OneMoveFromClear(int movesLeft)
 	{
 		BlockManager board = Play.LoadStage(1);
-		Play.PaintFourAndOne(board, 0, 4, 0);
+		Play.PaintRun(board, 0, 4, 0, 3);
 		StageModeManager game = Play.Stage;
 		game.colorRestTotals[0] = 1;
 		game.restTouch = movesLeft;
@@ -26,7 +26,7 @@ public class StageTests
 		Play.Fresh();
 		StageModeManager game = OneMoveFromClear(movesLeft);
 
-		Program.Execute("swap 4 3 down");
+		Program.Execute("swap 2 3 down");
 		Play.Settle();
 
 		Assert.Equal(new List<int> { stars }, SaveData.instance.data.stageStars);
@@ -47,7 +47,7 @@ public class StageTests
 		game.colorRestTotals[0] = 50;
 		BlockManager board = Play.Board;
 
-		Program.Execute("swap 4 3 down");
+		Program.Execute("swap 2 3 down");
 		Assert.True(game.continueWindow.openFlag);
 		Assert.True(board.stopFlag);
 

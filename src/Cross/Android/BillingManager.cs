@@ -12,6 +12,11 @@ namespace Cross.Android {
 			get { return "billing.BillingPlugin"; }
 		}
 
+		// The store's product id of each BillingProductId, in its order.
+		static readonly string[] storeIds = {
+			ProductList.CONTINUE_TICKET, ProductList.LIFE_POINT_5X, ProductList.RAINBOW_3X, ProductList.SWORD_3X,
+		};
+
 		/// <summary>
 		/// A paid purchase is recorded on the server, then success or failure follows its answer; an
 		/// unpaid one calls failure at once. finally runs last either way.
@@ -22,13 +27,13 @@ namespace Cross.Android {
 			string string01, string string02, string string03, string string04, string string05,
 			Action<JsonOperation> success, Action<JsonOperation> failure, Action<JsonOperation> @finally
 		) {
-			string orderNumber = Call<string>("purchase", userId, productId.ToString());
+			string orderNumber = Call<string>("purchase", userId, storeIds[(int)productId]);
 			JsonOperation operation = null;
 			operation = JsonManager.Create(URL.InsertUserPurchase,
 				() => { success(operation); @finally(operation); },
 				() => { failure(operation); @finally(operation); },
 				Post.DeviceID, Global.deviceId,
-				Post.PruductId, productId.ToString(),
+				Post.PruductId, storeIds[(int)productId],
 				Post.OrderNumber, orderNumber,
 				Post.UserState1, int01.ToString(), Post.UserState2, int02.ToString(), Post.UserState3, int03.ToString(),
 				Post.UserState4, int04.ToString(), Post.UserState5, int05.ToString(),
