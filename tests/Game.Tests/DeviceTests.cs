@@ -13,6 +13,9 @@ public class DeviceTests
 	{
 		Play.Fresh(true, country);
 		SaveData.instance.data.diamondPoint = 7;
+		// A plug-in calls back only what a device call named.
+		Program.Execute("send Android Positive");
+		Assert.False(Application.quitRequested);
 
 		Program.Execute("key escape");
 		Assert.Contains(AndroidJavaObject.calls, c => c.StartsWith("com.obveza.utility.Dialog.show(17301543, " + dialog + ", Android, Positive"));

@@ -53,7 +53,8 @@ public class LibraryTests
 		ObveZa.Basic.Data.ZDatabase.Save<byte[]>("bytes", new byte[] { 1, 2, 3 });
 		ObveZa.Basic.Data.ZDatabase.Save<float>("float", 1.5f);
 		ObveZa.Basic.Data.ZDatabase.Save<int>("int", 7);
-		ObveZa.Basic.Data.ZDatabase.Save<string>("string", "seven");
+		ObveZa.Basic.Data.ZDatabase.Save<string>("string", "C:\\new\\table\tseven\r\n");
+		ObveZa.Basic.Data.ZDatabase.Save<string>("", "blank");
 		ObveZa.Basic.Data.ZDatabase.Save<Texture2D>("texture", new Texture2D(4, 8));
 		ObveZa.Basic.Data.ZDatabase.Save<Vector2>("v2", new Vector2(1, 2));
 		ObveZa.Basic.Data.ZDatabase.Save<Vector3>("v3", new Vector3(1, 2, 3));
@@ -69,7 +70,8 @@ public class LibraryTests
 		Assert.Equal(new byte[] { 1, 2, 3 }, ObveZa.Basic.Data.ZDatabase.LoadBytes("bytes"));
 		Assert.Equal(1.5f, ObveZa.Basic.Data.ZDatabase.LoadFloat("float", 0));
 		Assert.Equal(7, ObveZa.Basic.Data.ZDatabase.LoadInt("int", 0));
-		Assert.Equal("seven", ObveZa.Basic.Data.ZDatabase.LoadString("string"));
+		Assert.Equal("C:\\new\\table\tseven\r\n", ObveZa.Basic.Data.ZDatabase.LoadString("string"));
+		Assert.Equal("blank", ObveZa.Basic.Data.ZDatabase.LoadString(""));
 		Assert.Equal(8, ObveZa.Basic.Data.ZDatabase.LoadUnityTexture2D("texture").height);
 		Assert.Equal(2f, ObveZa.Basic.Data.ZDatabase.LoadVector2("v2").y);
 		Assert.Equal(3f, ObveZa.Basic.Data.ZDatabase.LoadVector3("v3").z);

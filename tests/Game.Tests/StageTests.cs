@@ -112,7 +112,7 @@ public class StageTests
 	}
 
 	[Fact]
-	public void StageDataAndStarsOfEachModeSurviveRestart()
+	public void StageDataIsReadByOffsetAndFirstDifficultClearGrantsTicket()
 	{
 		Play.Fresh();
 		Assert.Equal(10, WorldManager.GetStageTotal());
@@ -122,18 +122,28 @@ public class StageTests
 		WorldManager.worldMode = WorldManager.Mode.Difficult;
 		WorldManager.SetStageNumber(1);
 		StageModeManager.SaveStarData(1, 2);
-		// The first clear on Difficult grants a continue ticket.
 		Assert.Equal(2, SaveData.instance.data.continuePoint);
-		WorldManager.worldMode = WorldManager.Mode.Monday;
 		StageModeManager.SaveStarData(1, 3);
-		WorldManager.SetStageNumber(2);
-		StageModeManager.SaveStarData(2, 1);
+		Assert.Equal(2, SaveData.instance.data.continuePoint);
+	}
 
+	[Fact]
+	public void WeekdayButtonPlaysItsModeAndItsStarsSurviveRestart()
+	{
+		// 2026-12-19 is a Saturday.
+		Play.StartServer(TitleTests.Settings("2026-12-19T10:00:00"));
+		TitleTests.OpenEventWindow();
+		Play.Click("SaturdaySundayButton");
+		Assert.Equal("StageSelect000", Application.loadedLevelName);
+		OneMoveFromClear(9);
+
+		Program.Execute("swap 2 3 down");
+		Play.Settle();
 		Play.Restart();
-		Assert.Equal(new List<int> { 2 }, SaveData.instance.stageStarsData.difficult);
-		Assert.Equal(new List<int> { 3, 1 }, SaveData.instance.stageStarsData.monday);
+
+		Assert.Equal(new List<int> { 3 }, SaveData.instance.stageStarsData.saturday_sunday);
+		Assert.Equal(3, SaveData.instance.oRMAccess.GetStage((int)WorldManager.Mode.SaturdaySunday, 1).Stage_Data);
 		Assert.Empty(SaveData.instance.data.stageStars);
-		WorldManager.worldMode = WorldManager.Mode.Monday;
-		Assert.Equal(2, WorldManager.GetStageStarsCount());
+		Play.StopServer();
 	}
 }

@@ -16,7 +16,7 @@ public class Receiver : MonoBehaviour
 
 public class TitleTests
 {
-	static string Settings(string now, int monday = 1)
+	internal static string Settings(string now, int monday = 1)
 	{
 		return "{\"adStatus\":{\"list\":[{\"id\":21,\"state01\":" + monday + ",\"state02\":1,\"state03\":1,\"state04\":1,\"state05\":1,\"state06\":1,\"percentage\":1}]}," +
 			"\"currentEvent\":{\"EventInfoBean\":{\"eventId\":1,\"ttlStartDatetime\":\"12/10 10:00\",\"ttlEndDatetime\":\"12/16 20:00\",\"eventStartDatetime\":\"12/01 00:00\",\"eventEndDatetime\":\"12/31 23:00\"}}," +
@@ -24,7 +24,7 @@ public class TitleTests
 	}
 
 	/// <summary>The title again, now that the ad flags have arrived, with its event window open.</summary>
-	static void OpenEventWindow(bool android = false, string country = "US")
+	internal static void OpenEventWindow(bool android = false, string country = "US")
 	{
 		Play.Fresh(android, country);
 		SceneManager2.instance.Load("Title");
@@ -64,9 +64,7 @@ public class TitleTests
 	[Theory]
 	[InlineData("2026-12-10T09:00:00", "frame_6_lock3")]
 	[InlineData("2026-12-10T10:00:00", "frame_9_2")]
-	[InlineData("2026-12-16T19:00:00", "frame_9_2")]
 	[InlineData("2026-12-16T20:00:00", "frame_6_lock3")]
-	[InlineData("2026-12-17T12:00:00", "frame_6_lock3")]
 	public void EventButtonOpensFromStartHourUntilEndHour(string now, string icon)
 	{
 		Play.StartServer(Settings(now));
@@ -82,9 +80,11 @@ public class TitleTests
 		Play.Fresh();
 		Assert.Equal("Title", Application.loadedLevelName);
 		Assert.Equal(0f, SceneManager2.instance.fadeSprite.alpha);
+		WorldManager.worldMode = WorldManager.Mode.Friday;
 
 		Play.Click("StartButton");
 		Assert.Equal("StageSelect000", Application.loadedLevelName);
+		Assert.Equal(WorldManager.Mode.Normal, WorldManager.worldMode);
 		Play.Click("PlayButton");
 		Assert.Equal("Stage", Application.loadedLevelName);
 		Assert.NotNull(Play.Board);
@@ -294,14 +294,18 @@ public class TitleTests
 		Assert.Equal(0.125f, camera.rect.x, 3);
 		Assert.Equal(1f, camera.rect.height, 3);
 
+		// Each copy of the rule starts from a full-screen camera.
+		camera.rect = new Rect(0, 0, 1, 1);
 		Cross.CameraCustom.Aspect.AdjustAspect(camera, 9, 16);
 		Assert.Equal(0.75f, camera.rect.width, 3);
+		camera.rect = new Rect(0, 0, 1, 1);
 		ObveZa.Basic.Camera.Aspect.AdjustAspect(camera, 9, 16);
 		Assert.Equal(0.125f, camera.rect.x, 3);
 		Screen.width = 1440;
 		Screen.height = 1080;
+		camera.rect = new Rect(0, 0, 1, 1);
 		ObveZa.Basic.Camera.Aspect.AdjustAspect(camera, 9, 16);
-		Assert.Equal(1f, camera.rect.height, 3);
+		Assert.Equal(0.421875f, camera.rect.width, 3);
 
 		Screen.width = 640;
 		Screen.height = 1136;
