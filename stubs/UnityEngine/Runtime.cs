@@ -156,7 +156,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Assets under a Resources folder: a file of that name with any extension, loaded as a
-	/// TextAsset. The folder is Resources beside the program unless the host sets another.</summary>
+	/// TextAsset, from the folder Resources beside the program.</summary>
 	public static class Resources
 	{
 		public static string path { get; } = Path.Combine(AppContext.BaseDirectory, "Resources");

@@ -71,6 +71,9 @@ public class TitleTests
 		OpenEventWindow();
 
 		Assert.Equal(icon, Play.Obj("EventButton").transform.FindChild("Icon").GetComponent<UISprite>().spriteName);
+		// Only an open event button enters the event's mode.
+		Play.Click("EventButton");
+		Assert.Equal(icon == "frame_9_2" ? WorldManager.Mode.Event1 : WorldManager.Mode.Normal, WorldManager.worldMode);
 		Play.StopServer();
 	}
 
