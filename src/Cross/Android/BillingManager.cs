@@ -27,13 +27,14 @@ namespace Cross.Android {
 			string string01, string string02, string string03, string string04, string string05,
 			Action<JsonOperation> success, Action<JsonOperation> failure, Action<JsonOperation> @finally
 		) {
-			string orderNumber = Call<string>("purchase", userId, storeIds[(int)productId]);
+			string storeId = storeIds[(int)productId];
+			string orderNumber = Call<string>("purchase", userId, storeId);
 			JsonOperation operation = null;
 			operation = JsonManager.Create(URL.InsertUserPurchase,
 				() => { success(operation); @finally(operation); },
 				() => { failure(operation); @finally(operation); },
 				Post.DeviceID, Global.deviceId,
-				Post.PruductId, storeIds[(int)productId],
+				Post.PruductId, storeId,
 				Post.OrderNumber, orderNumber,
 				Post.UserState1, int01.ToString(), Post.UserState2, int02.ToString(), Post.UserState3, int03.ToString(),
 				Post.UserState4, int04.ToString(), Post.UserState5, int05.ToString(),
