@@ -113,8 +113,9 @@ public class BreathMove : MonoBehaviour {
 	}
 
 	void UpdateMove () {
-		// curve runs from -PI up to PI in seconds, then restarts at -PI.
-		curve = (curve < Mathf.PI) ? curve + Time.deltaTime : -Mathf.PI;
+		// curve counts the seconds of motion without wrapping, so an axis of any speed sways
+		// smoothly.
+		curve += Time.deltaTime;
 
 		// Each transform property is read, edited per axis and written back whole, because its
 		// components cannot be set directly.

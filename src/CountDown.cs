@@ -44,6 +44,7 @@ public class CountDown : MonoBehaviour {
 		}
 
 		numberCurrent = numberStart;
+		countDownFlag = true;
 		// Sprite names follow the pattern num_ plus the number, e.g. num_3.
 		numberSprite.spriteName = "num_"+numberCurrent;
 	}
@@ -94,8 +95,7 @@ public class CountDown : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Called by message; once stopped, nothing shown here restarts the countdown, and Init does
-	/// not reset this flag.
+	/// Called by message; the countdown stays stopped until Init runs again, as on the next enable.
 	/// </summary>
 	void CountDownStop()
 	{

@@ -42,6 +42,7 @@ public class EventWindow : MonoBehaviour
     MainManager.AdList.Ad adFlag;
     private static JsonOperation userStatusOperation;
     private JsonOperation operationCheckEvent;
+    private JsonOperation operationEventDateTime;
     private bool eventOpenFlag;
 
     /// <summary>
@@ -315,8 +316,10 @@ public class EventWindow : MonoBehaviour
             int month = int.Parse(eventEndTime.Substring(0, 2));
             int day = int.Parse(eventEndTime.Substring(3, 2));
             int hour = int.Parse(eventEndTime.Substring(6, 2));
-            // The year is taken from the server date.
+            // The year is taken from the server date; an open event whose end falls before today
+            // ends in the next year.
             System.DateTime dt_event = new System.DateTime(int.Parse(serverDateTime.dt_y), month, day);
+            if (dt_event < dt_now) dt_event = dt_event.AddYears(1);
             System.TimeSpan ts = dt_event - dt_now;
             int day2 = ts.Days;
 
@@ -522,20 +525,20 @@ public class EventWindow : MonoBehaviour
 
     private void LoadWebDateTime2()
     {
-        operation = JsonManager.Create("https://game-api.example/jewels9web/rest/battle/loadDateTime",
+        operationEventDateTime = JsonManager.Create("https://game-api.example/jewels9web/rest/battle/loadDateTime",
             LoadWebDateTimeSuccess2, LoadWebDateTimeFailure2,
             "device_id", Global.deviceId);
-        operation.Start();
+        operationEventDateTime.Start();
     }
 
     private void LoadWebDateTimeSuccess2()
     {
-        if (operation.GetJson<ServerDateTime>() == null)
+        if (operationEventDateTime.GetJson<ServerDateTime>() == null)
         {
             SetEventNon();
             return;
         }
-        serverDateTime = operation.GetJson<ServerDateTime>();
+        serverDateTime = operationEventDateTime.GetJson<ServerDateTime>();
         // Stored for InitEventButtonDate, which runs when the window opens.
         eventOpenFlag = CheckEventBetween();
         if(CheckEventDispBetween())
@@ -569,7 +572,8 @@ public class EventWindow : MonoBehaviour
     /// <summary>
     /// Open from the start hour (inclusive) to the end hour (exclusive), for example start hour 10
     /// is open at 10, and end hour 20 is closed at 20. Whole dates are compared first. The hour
-    /// checks run only when the day number matches the start or end day.
+    /// checks run only on the start or end date itself. An end month before the start month
+    /// means the event runs across New Year.
     /// </summary>
     private bool CheckEventBetween()
     {
@@ -583,17 +587,22 @@ public class EventWindow : MonoBehaviour
         System.DateTime dt_event = new System.DateTime(int.Parse(serverDateTime.dt_y), eMonth, eDay);
         System.DateTime dt_event_s = new System.DateTime(int.Parse(serverDateTime.dt_y), sMonth, sDay);
         System.DateTime dt_now = new System.DateTime(int.Parse(serverDateTime.dt_y), int.Parse(serverDateTime.dt_M), int.Parse(serverDateTime.dt_d));
+        if(dt_event < dt_event_s)
+        {
+            if(dt_now >= dt_event_s) dt_event = dt_event.AddYears(1);
+            else dt_event_s = dt_event_s.AddYears(-1);
+        }
 
         if(dt_now >= dt_event_s && dt_now <= dt_event)
         {
-            if(sDay == int.Parse(serverDateTime.dt_d))
+            if(dt_now == dt_event_s)
             {
                 if(sHour > int.Parse(serverDateTime.dt_h))
                 {
                     return false;
                 }
             }
-            if(eDay == int.Parse(serverDateTime.dt_d))
+            if(dt_now == dt_event)
             {
                 if (eHour <= int.Parse(serverDateTime.dt_h))
                 {
@@ -623,17 +632,22 @@ public class EventWindow : MonoBehaviour
         System.DateTime dt_event = new System.DateTime(int.Parse(serverDateTime.dt_y), eMonth, eDay);
         System.DateTime dt_event_s = new System.DateTime(int.Parse(serverDateTime.dt_y), sMonth, sDay);
         System.DateTime dt_now = new System.DateTime(int.Parse(serverDateTime.dt_y), int.Parse(serverDateTime.dt_M), int.Parse(serverDateTime.dt_d));
+        if (dt_event < dt_event_s)
+        {
+            if (dt_now >= dt_event_s) dt_event = dt_event.AddYears(1);
+            else dt_event_s = dt_event_s.AddYears(-1);
+        }
 
         if (dt_now >= dt_event_s && dt_now <= dt_event)
         {
-            if (sDay == int.Parse(serverDateTime.dt_d))
+            if (dt_now == dt_event_s)
             {
                 if (sHour > int.Parse(serverDateTime.dt_h))
                 {
                     return false;
                 }
             }
-            if (eDay == int.Parse(serverDateTime.dt_d))
+            if (dt_now == dt_event)
             {
                 if (eHour <= int.Parse(serverDateTime.dt_h))
                 {

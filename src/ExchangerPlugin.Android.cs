@@ -166,19 +166,18 @@ public class ExchangerPluginAndroid : MonoBehaviour
 	{
 		if(onShowNotPossible != null)
 		{
-			// A non-numeric cause is logged and reported as ShowErrorNoApplication. An exception
-			// thrown by a handler also reaches the catch, so handlers can run a second time with
-			// that fallback code.
+			// A non-numeric cause is logged and reported as ShowErrorNoApplication. The handlers
+			// run outside the try, once.
+			int code = ShowErrorNoApplication;
 			try
 			{
-				int code = System.Convert.ToInt32(cause);
-				onShowNotPossible(code);
+				code = System.Convert.ToInt32(cause);
 			}
 			catch
 			{
 				Debug.Log("EXCHANGER_UNITY Wrapper sends an incorrect cause [" + cause + "]");
-				onShowNotPossible(ShowErrorNoApplication);
 			}
+			onShowNotPossible(code);
 		}
 	}
 
@@ -192,16 +191,16 @@ public class ExchangerPluginAndroid : MonoBehaviour
 		if(onDismiss != null)
 		{
 			// Same handling as above, with DismissCloseButton as the fallback code.
+			int code = DismissCloseButton;
 			try
 			{
-				int code = System.Convert.ToInt32(cause);
-				onDismiss(code);
+				code = System.Convert.ToInt32(cause);
 			}
 			catch
 			{
 				Debug.Log("EXCHANGER_UNITY Wrapper sends an incorrect cause [" + cause + "]");
-				onDismiss(DismissCloseButton);
 			}
+			onDismiss(code);
 		}
 	}
 

@@ -14,6 +14,7 @@ public class GameManager : MonoBehaviour
 
 	// 一時停止
 	private bool timeStopTemp;
+	private bool timeStopSaved;
 
 	// 制限時間
 	public TimeGauge timeGauge;
@@ -111,8 +112,10 @@ public class GameManager : MonoBehaviour
 		blockManager.stopFlag = true;
 
 		// Saves the gauge's own stop state so StopFinish restores it instead of always restarting
-		// the timer.
-		timeStopTemp = timeGauge.stop;
+		// the timer. A second Stop before StopFinish keeps what the first one saved.
+		if (!timeStopSaved)
+			timeStopTemp = timeGauge.stop;
+		timeStopSaved = true;
 		timeGauge.stop = true;
 	}
 
@@ -124,6 +127,7 @@ public class GameManager : MonoBehaviour
 		blockManager.stopFlag = false;
 
 		timeGauge.stop = timeStopTemp;
+		timeStopSaved = false;
 	}
 
 

@@ -24,6 +24,7 @@ public class MissionWindow : MonoBehaviour {
         if (!blockManager.firstCreate && !initFinish)
         {
             initFinish = true;
+            timer = 0;
             if (blockManager.plateTotal > 0)
             {
                 window.text += Global.country == "JP" ? "★パネルを壊しましょう" : "★Let's break the panel";
@@ -79,7 +80,7 @@ public class MissionWindow : MonoBehaviour {
                 }
             }
         }
-        // The timer counts from the first frame, not from when the window opened.
+        // The timer counts from when the goals are built and the window opens.
         timer += Time.deltaTime;
         if (window.openFlag && timer >= closeTime)
         {

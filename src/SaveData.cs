@@ -309,10 +309,11 @@ public class SaveData : MonoBehaviour {
 					buffData.deviceId = 			outDatasStr[i].Data;
 				break;
 				case (int)tbl_data_str_index.userName:			buffData.userName = outDatasStr[i].Data; break;
-				// Parse uses the current culture, the same one ToString uses in Save; a row that
-				// is not a number throws here and stops the rest of Load.
-				case (int)tbl_data_str_index.playTime:			buffData.playTime = double.Parse(outDatasStr[i].Data); break;
-				case (int)tbl_data_str_index.addChanceTimer:		buffData.addChanceTimer = float.Parse(outDatasStr[i].Data); break;
+				// Parse uses the invariant culture, the same one ToString uses in Save, so a change of
+				// region does not change the separator; a row that is not a number throws here and
+				// stops the rest of Load.
+				case (int)tbl_data_str_index.playTime:			buffData.playTime = double.Parse(outDatasStr[i].Data, System.Globalization.CultureInfo.InvariantCulture); break;
+				case (int)tbl_data_str_index.addChanceTimer:		buffData.addChanceTimer = float.Parse(outDatasStr[i].Data, System.Globalization.CultureInfo.InvariantCulture); break;
 				case (int)tbl_data_str_index.logoutTime:			buffData.logoutTime = long.Parse(outDatasStr[i].Data); break;
 			}
 		}
@@ -439,8 +440,8 @@ public class SaveData : MonoBehaviour {
 					oRMAccess.UpdateDataStr(i,instance.data.deviceId);
 				break;
 				case (int)tbl_data_str_index.userName:		oRMAccess.UpdateDataStr(i,instance.data.userName);break;
-				case (int)tbl_data_str_index.playTime:		oRMAccess.UpdateDataStr(i,instance.data.playTime.ToString());break;
-				case (int)tbl_data_str_index.addChanceTimer:	oRMAccess.UpdateDataStr(i,instance.data.addChanceTimer.ToString());break;
+				case (int)tbl_data_str_index.playTime:		oRMAccess.UpdateDataStr(i,instance.data.playTime.ToString(System.Globalization.CultureInfo.InvariantCulture));break;
+				case (int)tbl_data_str_index.addChanceTimer:	oRMAccess.UpdateDataStr(i,instance.data.addChanceTimer.ToString(System.Globalization.CultureInfo.InvariantCulture));break;
 				// Stores the current time in ticks, not data.logoutTime, so every save records
 				// itself as the logout moment.
 				case (int)tbl_data_str_index.logoutTime:		oRMAccess.UpdateDataStr(i,System.DateTime.Now.Ticks.ToString());break;

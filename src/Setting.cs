@@ -51,9 +51,7 @@ public class Setting : MonoBehaviour {
 	}
 	void ToggleNotification(){
 		SaveData.instance.data.notificationFlag = !SaveData.instance.data.notificationFlag;
-		// This toggle refreshes the sound sprite, not the notification sprite; Update redraws the
-		// notification sprite on the next frame.
-		MuteButtonSpriteUpdate();
+		NotificationSpriteUpdate();
 	}
 	void NotificationSpriteUpdate(){
 		if(!SaveData.instance.data.notificationFlag){

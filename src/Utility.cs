@@ -42,7 +42,7 @@ public class Utility : Singleton<Utility>
     {
         get
         {
-            return UserData.DeviceModel;
+            return UserData.AdvertisingId;
         }
     }
 

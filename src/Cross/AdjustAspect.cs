@@ -54,10 +54,10 @@ namespace Cross
 			}
 			else
 			{
-				// The screen is squarer, so the target's short axis shrinks. With width equal to
-				// height, rect stays zero.
+				// The screen is squarer, so the target's short axis shrinks. A square target on a
+				// square screen fills it.
 				if (wh.x > wh.y)      rect.Set(1, screenSize.x / wh.x * wh.y / screenSize.y);
-				else if (wh.x < wh.y) rect.Set(screenSize.y / wh.y * wh.x / screenSize.x, 1);
+				else if (wh.x <= wh.y) rect.Set(screenSize.y / wh.y * wh.x / screenSize.x, 1);
 			}
 
 			// Centres the viewport: the leftover (1 - size) is split evenly on both sides.

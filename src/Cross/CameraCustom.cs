@@ -40,7 +40,7 @@ namespace Cross
 				else
 				{
 					if (wh.x > wh.y)      rect.Set(1, screenSize.x / wh.x * wh.y / screenSize.y);
-					else if (wh.x < wh.y) rect.Set(screenSize.y / wh.y * wh.x / screenSize.x, 1);
+					else if (wh.x <= wh.y) rect.Set(screenSize.y / wh.y * wh.x / screenSize.x, 1);
 				}
 				
 				camera.rect = new Rect(((1 - rect.x) * 0.5f), ((1 - rect.y) * 0.5f), rect.x, rect.y);

@@ -44,10 +44,12 @@ public class DeviceTests
 	{
 		Play.Fresh(true);
 		AndroidJavaObject.answers["getDeviceId"] = "ID-1";
+		AndroidJavaObject.answers["getAdvertisingId"] = "AD-1";
 		AndroidJavaObject.answers["loadType"] = 2;
 
 		Assert.Equal("ID-1", UserData.DeviceId);
 		Assert.Equal("ID-1", Utility.DeviceId);
+		Assert.Equal("AD-1", Utility.AdvertisingId);
 		Assert.True(Utility.Japanese == false);
 		Assert.Equal(2, InstallReferrer.LoadType());
 		ProgressDialog.Show(0, "Wait", "Loading");

@@ -17,8 +17,8 @@ public class MotionTests
 		Engine.Build(() =>
 		{
 			breath = new GameObject("Breath").AddComponent<BreathMove>();
-			breath.posMoveRadius = new Vector3(0, 10, 0);
-			breath.posMoveSpeed = new Vector3(0, 1, 0);
+			breath.posMoveRadius = new Vector3(10, 10, 0);
+			breath.posMoveSpeed = new Vector3(0.5f, 1, 0);
 			pulse = new GameObject("Pulse").AddComponent<BreathMoveColor>();
 			pulse.uiSpriteTarget = pulse.gameObject.AddComponent<UISprite>();
 			pulse.aimColor = Color.black;
@@ -52,6 +52,9 @@ public class MotionTests
 		Assert.Equal(new Vector3(2, 2, 2), tweens.transform.localScale);
 		Assert.True(tweens.transform.GetChild(0).particleSystem.isPlaying);
 		Assert.Equal("Ann", input.textMesh.text);
+		// Past PI seconds a half-speed axis keeps swaying smoothly.
+		Engine.Run(1.8f);
+		Assert.Equal(10 * Mathf.Sin(1.7f), breath.transform.localPosition.x, 0);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // J6 (the player's data on SQLite and PlayerPrefs).
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -19,7 +20,10 @@ public class SaveTests
 		d.releaseHistoryBomb = 6;
 		d.blockReleasePoint = 9;
 		d.playLockTimer = 2.7f;
+		// Saved in a region that writes a decimal comma, loaded in another.
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		SaveData.instance.Save();
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
 		Play.Restart();
 

@@ -109,6 +109,24 @@ public class StageTests
 		Assert.True(mission.openFlag);
 		Play.Settle(4f);
 		Assert.False(mission.openFlag);
+
+		// Goals built more than four seconds after the start still close four seconds after they open.
+		Play.Find<MissionWindow>().enabled = false;
+		board.firstCreate = true;
+		Engine.Build(() =>
+		{
+			MissionWindow late = new GameObject("LateMission").AddComponent<MissionWindow>();
+			late.window = mission;
+			late.blockManager = board;
+			late.stageModeManager = Play.Stage;
+			late.bossLabel = late.gameObject.AddComponent<UILabel>();
+		});
+		Play.Settle(4.5f);
+		board.firstCreate = false;
+		Play.Settle(0.5f);
+		Assert.True(mission.openFlag);
+		Play.Settle(4f);
+		Assert.False(mission.openFlag);
 	}
 
 	[Fact]

@@ -16,11 +16,11 @@ public class Receiver : MonoBehaviour
 
 public class TitleTests
 {
-	internal static string Settings(string now, int monday = 1)
+	internal static string Settings(string now, int monday = 1, string start = "12/10 10:00", string end = "12/16 20:00")
 	{
 		return "{\"adStatus\":{\"list\":[{\"id\":21,\"state01\":" + monday + ",\"state02\":1,\"state03\":1,\"state04\":1,\"state05\":1,\"state06\":1,\"percentage\":1}]}," +
-			"\"currentEvent\":{\"EventInfoBean\":{\"eventId\":1,\"ttlStartDatetime\":\"12/10 10:00\",\"ttlEndDatetime\":\"12/16 20:00\",\"eventStartDatetime\":\"12/01 00:00\",\"eventEndDatetime\":\"12/31 23:00\"}}," +
-			"\"moreAppsUrl\":\"http://apps.example/more\",\"now\":\"" + now + "\"}";
+			"\"currentEvent\":{\"EventInfoBean\":{\"eventId\":1,\"ttlStartDatetime\":\"" + start + "\",\"ttlEndDatetime\":\"" + end + "\",\"eventStartDatetime\":\"12/01 00:00\",\"eventEndDatetime\":\"12/31 23:00\"}}," +
+			"\"moreAppsUrl\":\"http://apps.example/more\\n\",\"now\":\"" + now + "\"}";
 	}
 
 	/// <summary>The title again, now that the ad flags have arrived, with its event window open.</summary>
@@ -62,15 +62,20 @@ public class TitleTests
 	}
 
 	[Theory]
-	[InlineData("2026-12-10T09:00:00", "frame_6_lock3")]
-	[InlineData("2026-12-10T10:00:00", "frame_9_2")]
-	[InlineData("2026-12-16T20:00:00", "frame_6_lock3")]
-	public void EventButtonOpensFromStartHourUntilEndHour(string now, string icon)
+	[InlineData("2026-12-10T09:00:00", "frame_6_lock3", "")]
+	[InlineData("2026-12-10T10:00:00", "frame_9_2", "6 days left")]
+	[InlineData("2026-12-16T20:00:00", "frame_6_lock3", "")]
+	// The hour rules hold on the start and end dates only, not on the same day of another month.
+	[InlineData("2026-12-10T09:00:00", "frame_9_2", "6 days left", "11/10 10:00")]
+	// An event across New Year.
+	[InlineData("2026-12-28T15:00:00", "frame_9_2", "8 days left", "12/20 10:00", "01/05 20:00")]
+	public void EventButtonOpensFromStartHourUntilEndHour(string now, string icon, string date, string start = "12/10 10:00", string end = "12/16 20:00")
 	{
-		Play.StartServer(Settings(now));
+		Play.StartServer(Settings(now, 1, start, end));
 		OpenEventWindow();
 
 		Assert.Equal(icon, Play.Obj("EventButton").transform.FindChild("Icon").GetComponent<UISprite>().spriteName);
+		Assert.Equal(date, Date("EventButton"));
 		// Only an open event button enters the event's mode.
 		Play.Click("EventButton");
 		Assert.Equal(icon == "frame_9_2" ? WorldManager.Mode.Event1 : WorldManager.Mode.Normal, WorldManager.worldMode);
@@ -246,6 +251,13 @@ public class TitleTests
 		Assert.Empty(receiver.got);
 		Engine.Run(1f);
 		Assert.Equal(new[] { "go" }, receiver.got);
+
+		// Stopped, then enabled again for reuse: it counts down anew.
+		count.SendMessage("CountDownStop");
+		count.gameObject.SetActive(false);
+		count.gameObject.SetActive(true);
+		Engine.Run(3.1f);
+		Assert.Equal(new[] { "go", "go" }, receiver.got);
 	}
 
 	[Fact]
@@ -272,7 +284,8 @@ public class TitleTests
 	[Fact]
 	public void MoreAppsIconShowsFetchedIconAndOpensItsLink()
 	{
-		Play.StartServer();
+		// The link file ends with a newline.
+		Play.StartServer(Settings("2026-12-14T15:00:00"));
 		Play.Fresh();
 		Play.Click("MoreApps");
 		Assert.Equal("http://apps.example/more", Application.openedUrls[0]);
@@ -309,6 +322,17 @@ public class TitleTests
 		camera.rect = new Rect(0, 0, 1, 1);
 		ObveZa.Basic.Camera.Aspect.AdjustAspect(camera, 9, 16);
 		Assert.Equal(0.421875f, camera.rect.width, 3);
+		// A square target on a square screen fills it, by each copy of the rule.
+		Screen.width = 1080;
+		camera.rect = new Rect(0, 0, 0, 0);
+		ObveZa.Basic.Camera.Aspect.AdjustAspect(camera, 1, 1);
+		Assert.Equal(new Rect(0, 0, 1, 1), camera.rect);
+		camera.rect = new Rect(0, 0, 0, 0);
+		Cross.CameraCustom.Aspect.AdjustAspect(camera, 1, 1);
+		Assert.Equal(new Rect(0, 0, 1, 1), camera.rect);
+		camera.rect = new Rect(0, 0, 0, 0);
+		Cross.AdjustAspect.Adjust(camera, 1, 1);
+		Assert.Equal(new Rect(0, 0, 1, 1), camera.rect);
 
 		Screen.width = 640;
 		Screen.height = 1136;

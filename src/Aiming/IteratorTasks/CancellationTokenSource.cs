@@ -81,17 +81,16 @@ namespace Aiming.IteratorTasks
 
         public void Cancel()
         {
-            // Handlers run before the flag is set, so a handler that checks
-            // IsCancellationRequested still sees false. Calling Cancel again runs every handler
-            // again.
+            // The flag is set before the handlers run, so a handler sees the token cancelled. The
+            // handlers are dropped, so calling Cancel again runs none of them again.
+            IsCancellationRequested = true;
             var onCanceled = Canceled;
+            Canceled = null;
 
             if (onCanceled != null)
             {
                 onCanceled();
             }
-
-            IsCancellationRequested = true;
         }
 
         public void Cancel(Exception cancelReason)

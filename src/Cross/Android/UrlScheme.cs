@@ -16,7 +16,7 @@ namespace Cross.Android
 			{
 				CallStatic("open", new object[]
 				{
-					url + Uri.EscapeUriString(add).Replace(" ", "%20").Replace("#", "%23"),
+					url + Uri.EscapeUriString(add ?? string.Empty).Replace(" ", "%20").Replace("#", "%23"),
 					(gameObject == null ? string.Empty : gameObject.name),
 					methodName
 				});

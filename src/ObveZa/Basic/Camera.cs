@@ -73,7 +73,7 @@ namespace ObveZa.Basic
 					{
 						cameraSize.Set(1.0f, ((screenAspect.x / baseAspect.x) * baseAspect.y) / screenAspect.y);
 					}
-					else if (baseAspect.x < baseAspect.y)
+					else if (baseAspect.x <= baseAspect.y)
 					{
 						cameraSize.Set(((screenAspect.y / baseAspect.y) * baseAspect.x) / screenAspect.x, 1.0f);
 					}

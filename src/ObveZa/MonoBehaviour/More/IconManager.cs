@@ -65,7 +65,8 @@ namespace ObveZa.MonoBehaviour.More
 		//初期化
 		private void Init()
 		{
-			// The fetch runs once per component, but the default icon is reset on every enable.
+			// The fetch runs once per component; the default icon is shown until the fetched one
+			// is applied.
 			if(!isInit)
 			{
 				isInit = true;
@@ -75,7 +76,7 @@ namespace ObveZa.MonoBehaviour.More
 				mode = Mode.Connect;
 			}
 			MeshRenderer renderer = gameObject.GetComponent<UnityEngine.MeshRenderer> ();
-			if (renderer != null && renderer.material != null) {
+			if (renderer != null && renderer.material != null && mode != Mode.Complete) {
 				renderer.material.mainTexture = defaultIcon;
 			}
 		}
@@ -108,6 +109,7 @@ namespace ObveZa.MonoBehaviour.More
 		{
 			if (string.IsNullOrEmpty (url)) {
 				Debug.Log ("urlが設定されていません。");
+				return ;
 			}
 			UnityEngine.Application.OpenURL (url);
 		}
@@ -179,10 +181,10 @@ namespace ObveZa.MonoBehaviour.More
 						// The server text must be an absolute http or https URL, so an error page
 						// body is not opened as a link.
 						if (string.IsNullOrEmpty (www.error) && IsWebUrl (www.text)) {
-							this.url = www.text;
+							this.url = www.text.Trim ();
 							SetSuccess ();
 							if (SetUrl != null) {
-								SetUrl (www.text);
+								SetUrl (this.url);
 							}
 						} else {
 							mode = Mode.Failure;
