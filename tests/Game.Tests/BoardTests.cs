@@ -1,4 +1,4 @@
-// J1 (play a stage) and J3 (items), through the stage scene as the host builds it.
+// Playing a stage and using items, through the stage scene as the host builds it.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// J14 (device calls) through the Android stand-in.
+// Device calls through the Android stand-in.
 using System.Linq;
 using Cross.Android;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J15 (server operations), J17 (key-value store), J18 (one SQLite file), J20 (helpers).
+// Server operations, the key-value store, the single SQLite file and the helpers.
 using System;
 using System.Collections;
 using System.IO;

@@ -1,4 +1,4 @@
-// J13 (moving pictures): the small animators, the score counter and the effect pool.
+// Moving pictures: the small animators, the score counter and the effect pool.
 using UnityEngine;
 using Xunit;
 

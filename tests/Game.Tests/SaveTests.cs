@@ -1,4 +1,4 @@
-// J6 (the player's data on SQLite and PlayerPrefs).
+// The player's data on SQLite and PlayerPrefs.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;

@@ -1,4 +1,4 @@
-// J4 (diamonds), J5 (billing) and J8 (gifts).
+// Buying with diamonds, billing and gifts.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J2 (goals and result) and J7 (stage data and progress).
+// Stage goals and result, stage data and progress.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

@@ -1,5 +1,5 @@
-// J9 (event window), J10 (scene changes), J11 (windows), J12 (hearts), J16 (more-apps icon),
-// J19 (screen fitting), on the title scene as the host builds it or on objects built alike.
+// The event window, scene changes, windows, hearts, the more-apps icon and screen fitting, on
+// the title scene as the host builds it or on objects built alike.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
