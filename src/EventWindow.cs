@@ -88,7 +88,7 @@ public class EventWindow : MonoBehaviour
             SetWeekActive(wednesdayButton, adFlag.state03 != 0 ? true : false);
             SetWeekActive(thursdayButton, adFlag.state04 != 0 ? true : false);
             SetWeekActive(fridayButton, adFlag.state05 != 0 ? true : false);
-            SetWeekActive(saturdaySundayButton, (adFlag.state06 != 0 || adFlag.state06 != 0) ? true : false);
+            SetWeekActive(saturdaySundayButton, adFlag.state06 != 0 ? true : false);
         }
         else
         {
@@ -321,18 +321,18 @@ public class EventWindow : MonoBehaviour
             System.DateTime dt_event = new System.DateTime(int.Parse(serverDateTime.dt_y), month, day);
             if (dt_event < dt_now) dt_event = dt_event.AddYears(1);
             System.TimeSpan ts = dt_event - dt_now;
-            int day2 = ts.Days;
+            int days = ts.Days;
 
             // Example: the event ends 2 days ahead at hour 20 and it is now hour 15, so 2*24+20-15
             // = 53. On the end day itself the result is 20-15 = 5 hours.
-            int disp_h_diff = day2 * 24 + hour - int.Parse(serverDateTime.dt_h);
+            int disp_h_diff = days * 24 + hour - int.Parse(serverDateTime.dt_h);
             string disp_time_str = Global.country == "JP" ? "時間" : " hours left";
             // At 24 hours or more the label switches to whole days, counted from dates only. So 53
             // hours shows as 2 days.
             if (disp_h_diff >= 24)
             {
                 disp_time_str = Global.country == "JP" ? "日" : " days left";
-                disp_h_diff = day2;
+                disp_h_diff = days;
             }
             if (Global.country == "JP")
             {
@@ -507,7 +507,7 @@ public class EventWindow : MonoBehaviour
             eventStartTime = eventInformationTemp.EventInfoBean.ttlStartDatetime;
             eventDispEndTime = eventInformationTemp.EventInfoBean.eventEndDatetime;
             eventDispStartTime = eventInformationTemp.EventInfoBean.eventStartDatetime;
-            LoadWebDateTime2();
+            LoadEventDateTime();
         }
 	}
 
@@ -523,15 +523,15 @@ public class EventWindow : MonoBehaviour
         eventEndTime = "non";
     }
 
-    private void LoadWebDateTime2()
+    private void LoadEventDateTime()
     {
         operationEventDateTime = JsonManager.Create("https://game-api.example/jewels9web/rest/battle/loadDateTime",
-            LoadWebDateTimeSuccess2, LoadWebDateTimeFailure2,
+            LoadEventDateTimeSuccess, LoadEventDateTimeFailure,
             "device_id", Global.deviceId);
         operationEventDateTime.Start();
     }
 
-    private void LoadWebDateTimeSuccess2()
+    private void LoadEventDateTimeSuccess()
     {
         if (operationEventDateTime.GetJson<ServerDateTime>() == null)
         {
@@ -564,7 +564,7 @@ public class EventWindow : MonoBehaviour
         }
     }
 
-    private void LoadWebDateTimeFailure2()
+    private void LoadEventDateTimeFailure()
     {
         SetEventNon();
     }

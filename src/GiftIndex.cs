@@ -22,7 +22,7 @@ public class GiftIndex : MonoBehaviour
 
 
     private JsonOperation jsonOperation;
-    private bool present;
+    private bool requestFlag;
 
 	// Use this for initialization
 	void Start () 
@@ -51,11 +51,11 @@ public class GiftIndex : MonoBehaviour
     private void GetGift()
     {
         // Blocks repeat taps while a claim is in flight.
-        if (present)
+        if (requestFlag)
         {
             return;
         }
-        present = true;
+        requestFlag = true;
 
         jsonOperation = JsonManager.Create("https://game-api.example/jewels9web/rest/user/requestPresentItem", 
             () => { 
@@ -63,7 +63,7 @@ public class GiftIndex : MonoBehaviour
                 // so the row cannot be claimed again.
                 GetItem();
                 Hide();
-				present = false;
+				requestFlag = false;
             }, "device_id", Global.deviceId, "present_id", id.ToString());
         jsonOperation.Start();
     }

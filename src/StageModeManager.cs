@@ -96,7 +96,7 @@ public class StageModeManager : GameManager {
 	float starTimer;
 	float wakuTimer;
 	int starCount;
-	List<GameObject> startList = new List<GameObject>();
+	List<GameObject> starList = new List<GameObject>();
 
 	public List<UILabel> shopDiamondList;
 	public MessageWindow diamondShopWindow;
@@ -976,14 +976,14 @@ public class StageModeManager : GameManager {
 		// x of 80 the stars sit at 80, 0 and -80.
 		for (int i = 0; i < 3; i++)
 		{
-			startList.Add(Instantiate(starBase) as GameObject);
+			starList.Add(Instantiate(starBase) as GameObject);
 			pos = starBase.transform.localPosition;
 			pos.x = pos.x * (1 - i);
-			startList[i].transform.parent = starBase.transform.parent;
-			startList[i].transform.localScale = starBase.transform.localScale;
-			startList[i].transform.localRotation = starBase.transform.localRotation;
-			startList[i].transform.localPosition = pos;
-			startList[i].name = "star_" + (i + 1);
+			starList[i].transform.parent = starBase.transform.parent;
+			starList[i].transform.localScale = starBase.transform.localScale;
+			starList[i].transform.localRotation = starBase.transform.localRotation;
+			starList[i].transform.localPosition = pos;
+			starList[i].name = "star_" + (i + 1);
 		}
 	}
 
@@ -996,8 +996,8 @@ public class StageModeManager : GameManager {
 			starTimer += Time.deltaTime;
 			if (starTimer > starDiray)
 			{
-				if (!startList[starCount].activeSelf) startList[starCount].SetActive(true);
-				if (!SaveData.instance.data.muteFlag) startList[starCount].GetComponentInChildren<AudioSource>().Play();
+				if (!starList[starCount].activeSelf) starList[starCount].SetActive(true);
+				if (!SaveData.instance.data.muteFlag) starList[starCount].GetComponentInChildren<AudioSource>().Play();
 				starCount++;
 
 				starTimer = 0;

@@ -29,9 +29,9 @@ public class TouchUtility : MonoBehaviour {
 	/// Consumes the flag: true once per click, then false until the next one.
 	/// </summary>
 	public bool					GetClick() {
-		bool wkClar = isClick;
+		bool click = isClick;
 		isClick = false;
-		return wkClar;
+		return click;
 	}
 	
 	//タッチメッセージ
@@ -50,7 +50,7 @@ public class TouchUtility : MonoBehaviour {
 		if( scene != SceneManager.Scene.None ) {
 			Global.scene.SceneChange( scene );
 		}
-		else if( sendGameObject != null && sendGameObject != null ) {
+		else if( sendGameObject != null ) {
 			for( int i = 0; i < sendGameObject.Length; i++ ) {
 				if( sendGameObject[i] == null || !sendGameObject[i].gameObject || string.IsNullOrEmpty( sendGameObject[i].methodName ) ) {
 					continue;
