@@ -688,8 +688,8 @@ public class BlockManager : MonoBehaviour {
 			
 			attribute.fallFlag = false;
 			attribute.swapPossible = false;
-			// 0 is Type.Normal: a released lock becomes a plain colored block.
-			attribute.releaseChangeType.Add(0);
+			// A released lock becomes a plain colored block.
+			attribute.releaseChangeType.Add((int)BlockManager.Type.Normal);
 			attribute.onSpriteName = spriteNameLockBlock;
 			attribute.explosionMaterial = lockExplosionMaterial;
 			for(int i=0;i<spriteNames.Count;i++)
@@ -853,20 +853,17 @@ public class BlockManager : MonoBehaviour {
 		
 		// ステージのデータを貰う
 		int stageNumber = WorldManager.GetStageNumber ();
-		string[] stageData = WorldManager.GetStageData ();
 		// Indexed [y, x] throughout, with row 0 at the top, since y lowers localPosition.y.
 		if (blocks == null) {
 			
 			// ブロックの配置状態を番号で管理する
 			blocks = new Block[blockTotalY,blockTotalX];
 		}
-		// Stage data holds 13 entries per stage, and stageNumber is 1-based. Stage 3 starts at
-		// index 26, and its layout string is entry 38. Entry 0 is the color count, entry 2 the
-		// limit of clear blocks on the board, and entries 3 to 5 the A/B/C totals. -1 means no
-		// stage, and the board stays all random.
+		// stageNumber is 1-based and the stage data rows 0-based. -1 means no stage, and the
+		// board stays all random.
 		if (stageNumber != -1 && firstCreate) {
 			// 色は指定されたcolorの分だけ
-			blockColorTotal = int.Parse( stageData[(stageNumber-1)*13+0] );
+			blockColorTotal = int.Parse( WorldManager.GetStageData(stageNumber-1, StageData.DataOffset.ColorTotal) );
 			
 			// ステージクリアブロック
 			plateTotal=0;
@@ -874,10 +871,10 @@ public class BlockManager : MonoBehaviour {
 			clearBlockBExist=0;
 			clearBlockCExist=0;
 			clearBlockExist=0;
-			clearBlockATotal = int.Parse( stageData[(stageNumber-1)*13+3] );
-			clearBlockBTotal = int.Parse( stageData[(stageNumber-1)*13+4] );
-			clearBlockCTotal = int.Parse( stageData[(stageNumber-1)*13+5] );
-			clearBlockExistMax = int.Parse(stageData[(stageNumber-1)*13+2]);
+			clearBlockATotal = int.Parse( WorldManager.GetStageData(stageNumber-1, StageData.DataOffset.ClearBlockATotal) );
+			clearBlockBTotal = int.Parse( WorldManager.GetStageData(stageNumber-1, StageData.DataOffset.ClearBlockBTotal) );
+			clearBlockCTotal = int.Parse( WorldManager.GetStageData(stageNumber-1, StageData.DataOffset.ClearBlockCTotal) );
+			clearBlockExistMax = int.Parse(WorldManager.GetStageData(stageNumber-1, StageData.DataOffset.ClearBlockExistMax));
 			// If any clear blocks are required, at least one may be on the board at a time.
 			if((clearBlockATotal>0 || clearBlockBTotal>0 || clearBlockCTotal>0) && clearBlockExistMax <= 0){
 				clearBlockExistMax=1;
@@ -972,7 +969,7 @@ public class BlockManager : MonoBehaviour {
 				if (stageNumber != -1 && firstCreate) {
 					
 					// ブロックの配置状態を番号で管理する
-					char stageDataChar = stageData[(stageNumber-1)*13+12][x + y * blockTotalX];
+					char stageDataChar = WorldManager.GetStageData(stageNumber-1, StageData.DataOffset.Layout)[x + y * blockTotalX];
 					// The layout is read row-major as x + y*blockTotalX, so it needs at least
 					// blockTotalX*blockTotalY characters. On a 9-wide board, cell (4,2) is
 					// character 22. '0' to '2' set plate life 0 to 2, and only a life above 0 adds
@@ -988,8 +985,8 @@ public class BlockManager : MonoBehaviour {
 						
 						blocks [y,x].ChangeBlockColor (color);
 						blocks [y ,x].SetType((int)BlockManager.Type.Clear);
-						// Clear blocks laid out in the data are added on top of the totals read
-						// from entries 3 to 5, and are also counted as already on the board.
+						// Clear blocks laid out in the data are added on top of the A/B/C totals
+						// read above, and are also counted as already on the board.
 						switch(stageDataChar){
 						case 'a':
 							clearBlockATotal++;

@@ -138,11 +138,9 @@ public class BuyDiamondButton : MonoBehaviour {
 		SaveData.instance.data.chancePoint += 5;
 		SaveData.instance.Save();
 		
-		// The first argument is a BuyDiamondWindow.Category value (LifeUp = 5); the other handlers
-		// pass their own codes.
 		BuyDiamondWindow.SendUserItemsData(
-			5,
-			0,
+			(int)BuyDiamondWindow.Category.LifeUp,
+			(int)BuyDiamondWindow.ItemId.Buy,
 			0,
 			5,
 			SaveData.instance.data.chancePoint-5,SaveData.instance.data.chancePoint,
@@ -155,8 +153,8 @@ public class BuyDiamondButton : MonoBehaviour {
 		SaveData.instance.Save();
 		
 		BuyDiamondWindow.SendUserItemsData(
-			3,
-			0,
+			(int)BuyDiamondWindow.Category.ContinueTicket,
+			(int)BuyDiamondWindow.ItemId.Buy,
 			0,
 			1,
 			SaveData.instance.data.continuePoint-1,SaveData.instance.data.continuePoint,
@@ -169,8 +167,8 @@ public class BuyDiamondButton : MonoBehaviour {
 		SaveData.instance.Save();
 		
 		BuyDiamondWindow.SendUserItemsData(
-			11,
-			0,
+			(int)BuyDiamondWindow.Category.Hammer,
+			(int)BuyDiamondWindow.ItemId.Buy,
 			0,
 			3,
 			SaveData.instance.data.hammerPoint-3,SaveData.instance.data.hammerPoint,
@@ -183,8 +181,8 @@ public class BuyDiamondButton : MonoBehaviour {
 		SaveData.instance.Save();
 		
 		BuyDiamondWindow.SendUserItemsData(
-			12,
-			0,
+			(int)BuyDiamondWindow.Category.Rainbow,
+			(int)BuyDiamondWindow.ItemId.Buy,
 			0,
 			3,
 			SaveData.instance.data.rainbowPoint-3,SaveData.instance.data.rainbowPoint,
@@ -201,8 +199,8 @@ public class BuyDiamondButton : MonoBehaviour {
 		SaveData.instance.Save();
 		
 		BuyDiamondWindow.SendUserItemsData(
-			13,
-			0,
+			(int)BuyDiamondWindow.Category.LifeLimitPlus,
+			(int)BuyDiamondWindow.ItemId.Buy,
 			0,
 			3,
 			SaveData.instance.data.addChance-3,SaveData.instance.data.addChance,
@@ -216,8 +214,8 @@ public class BuyDiamondButton : MonoBehaviour {
 		SaveData.instance.Save();
 		
 		BuyDiamondWindow.SendUserItemsData(
-			14,
-			0,
+			(int)BuyDiamondWindow.Category.Slow,
+			(int)BuyDiamondWindow.ItemId.Buy,
 			0,
 			3,
 			SaveData.instance.data.slowPoint-3,SaveData.instance.data.slowPoint,
@@ -230,8 +228,8 @@ public class BuyDiamondButton : MonoBehaviour {
 		SaveData.instance.Save();
 		
 		BuyDiamondWindow.SendUserItemsData(
-			15,
-			0,
+			(int)BuyDiamondWindow.Category.Bomb,
+			(int)BuyDiamondWindow.ItemId.Buy,
 			0,
 			3,
 			SaveData.instance.data.bombPoint-3,SaveData.instance.data.bombPoint,
@@ -244,8 +242,8 @@ public class BuyDiamondButton : MonoBehaviour {
 		SaveData.instance.Save();
 		
 		BuyDiamondWindow.SendUserItemsData(
-			16,
-			0,
+			(int)BuyDiamondWindow.Category.Cross,
+			(int)BuyDiamondWindow.ItemId.Buy,
 			0,
 			3,
 			SaveData.instance.data.crossPoint-3,SaveData.instance.data.crossPoint,
@@ -258,7 +256,6 @@ public class BuyDiamondButton : MonoBehaviour {
 	/// playLockStage + 25, worked out only for the log.
 	/// </summary>
 	void BuySuccessStageUnlock(){
-		int addData = 25; //playLockStageSpan
 		MainManager.sendTimePlayUnlockFlag = true;
 		
 		SaveData.instance.data.playLockTimer = 1f;
@@ -268,11 +265,11 @@ public class BuyDiamondButton : MonoBehaviour {
 		
 		
 		BuyDiamondWindow.SendUserItemsData(
-			17,
+			(int)BuyDiamondWindow.Category.StagePlayUnlock,
+			(int)BuyDiamondWindow.ItemId.Buy,
 			0,
-			0,
-			addData,
-			SaveData.instance.data.playLockStage,SaveData.instance.data.playLockStage+addData,
+			SaveData.playLockStageSpan,
+			SaveData.instance.data.playLockStage,SaveData.instance.data.playLockStage+SaveData.playLockStageSpan,
 			itemPrice[(int)itemType],
 			SaveData.instance.data.diamondPoint + itemPrice[(int)itemType],SaveData.instance.data.diamondPoint
 		);

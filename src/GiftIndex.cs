@@ -121,7 +121,7 @@ public class GiftIndex : MonoBehaviour
 					SaveData.instance.data.stageStars[i] = elementId;
 				}
 				// Stage numbers passed to StageSave are 1-based.
-				SaveData.instance.StageSave(0, i+1, SaveData.instance.data.stageStars[i]);
+				SaveData.instance.StageSave((int)WorldManager.Mode.Normal, i+1, SaveData.instance.data.stageStars[i]);
 			}
 			// Reloads the current scene so the unlocked stages appear.
 			SceneManager2.instance.Load(Application.loadedLevelName);
@@ -140,7 +140,7 @@ public class GiftIndex : MonoBehaviour
 				{
 					SaveData.instance.stageStarsData.difficult[i] = elementId;
 				}
-				SaveData.instance.StageSave(1, i+1, SaveData.instance.stageStarsData.difficult[i]);
+				SaveData.instance.StageSave((int)WorldManager.Mode.Difficult, i+1, SaveData.instance.stageStarsData.difficult[i]);
 			}
 			SceneManager2.instance.Load(Application.loadedLevelName);
 			break;

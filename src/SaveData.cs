@@ -92,11 +92,7 @@ public class SaveData : MonoBehaviour {
 		public int slowPoint;
 		public int bombPoint;
 		public int crossPoint;
-		/// <summary>
-		/// Starts at playLockStageBegin (50); the value is duplicated here instead of referencing
-		/// the constant.
-		/// </summary>
-		public int playLockStage=50; //playLockStageBegin
+		public int playLockStage=playLockStageBegin;
 		/// <summary>
 		/// Stored as an int row, so any fraction is truncated on Save; -1 is the default set here.
 		/// </summary>

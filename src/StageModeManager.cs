@@ -234,11 +234,11 @@ public class StageModeManager : GameManager {
 					jsonOperation = JsonManager.Create("https://game-api.example/jewels9web/rest/history/insertUserAction",
 								   new string[]{"device_id", Global.deviceId,
 											   "action_state01", WorldManager.GetStageNumberAsServer().ToString(),
-											   "action_state02", (blockManager.typeReleaseCounts[5] + blockManager.typeReleaseCounts[7]).ToString(),
-											   "action_state03", (blockManager.typeReleaseCounts[6] + blockManager.typeReleaseCounts[8]).ToString(),
-											   "user_state01", (blockManager.typeReleaseCounts[3] + blockManager.typeReleaseCounts[4]).ToString(),
-											   "user_state02", (blockManager.typeReleaseCounts[1] + blockManager.typeReleaseCounts[2]).ToString(),
-											   "user_state03", blockManager.typeReleaseCounts[22].ToString(),//スロー
+											   "action_state02", (blockManager.typeReleaseCounts[(int)BlockManager.Type.LineXRelease] + blockManager.typeReleaseCounts[(int)BlockManager.Type.AutoReleaseLineXRelease]).ToString(),
+											   "action_state03", (blockManager.typeReleaseCounts[(int)BlockManager.Type.LineYRelease] + blockManager.typeReleaseCounts[(int)BlockManager.Type.AutoReleaseLineYRelease]).ToString(),
+											   "user_state01", (blockManager.typeReleaseCounts[(int)BlockManager.Type.Bomb] + blockManager.typeReleaseCounts[(int)BlockManager.Type.AutoReleaseBomb]).ToString(),
+											   "user_state02", (blockManager.typeReleaseCounts[(int)BlockManager.Type.SameColorRelease] + blockManager.typeReleaseCounts[(int)BlockManager.Type.AutoReleaseSameColorRelease]).ToString(),
+											   "user_state03", blockManager.typeReleaseCounts[(int)BlockManager.Type.Slow].ToString(),//スロー
 											   "action_category", "10",  //{9:ステージクリア時 色回収ブロック数 10:ステージクリア時　縦横回収ブロック数と爆弾回収 11:ステージクリア時 虹と白回収}
 											   "app_ver", "3" });
 					jsonOperation.Start();
@@ -248,11 +248,11 @@ public class StageModeManager : GameManager {
 					SaveData.instance.data.releaseHistoryColor2 += blockManager.colorReleaseCounts[2];
 					SaveData.instance.data.releaseHistoryColor3 += blockManager.colorReleaseCounts[3];
 					SaveData.instance.data.releaseHistoryColor4 += blockManager.colorReleaseCounts[4];
-					SaveData.instance.data.releaseHistoryLineX += blockManager.typeReleaseCounts[5] + blockManager.typeReleaseCounts[7];
-					SaveData.instance.data.releaseHistoryLineY += blockManager.typeReleaseCounts[6] + blockManager.typeReleaseCounts[8];
-					SaveData.instance.data.releaseHistoryBomb += blockManager.typeReleaseCounts[3] + blockManager.typeReleaseCounts[4];
-					SaveData.instance.data.releaseHistoryRainbow += blockManager.typeReleaseCounts[1] + blockManager.typeReleaseCounts[2];
-					SaveData.instance.data.releaseHistorySlow += blockManager.typeReleaseCounts[22];
+					SaveData.instance.data.releaseHistoryLineX += blockManager.typeReleaseCounts[(int)BlockManager.Type.LineXRelease] + blockManager.typeReleaseCounts[(int)BlockManager.Type.AutoReleaseLineXRelease];
+					SaveData.instance.data.releaseHistoryLineY += blockManager.typeReleaseCounts[(int)BlockManager.Type.LineYRelease] + blockManager.typeReleaseCounts[(int)BlockManager.Type.AutoReleaseLineYRelease];
+					SaveData.instance.data.releaseHistoryBomb += blockManager.typeReleaseCounts[(int)BlockManager.Type.Bomb] + blockManager.typeReleaseCounts[(int)BlockManager.Type.AutoReleaseBomb];
+					SaveData.instance.data.releaseHistoryRainbow += blockManager.typeReleaseCounts[(int)BlockManager.Type.SameColorRelease] + blockManager.typeReleaseCounts[(int)BlockManager.Type.AutoReleaseSameColorRelease];
+					SaveData.instance.data.releaseHistorySlow += blockManager.typeReleaseCounts[(int)BlockManager.Type.Slow];
 
 				  // Block points are 5% of all colour blocks released, truncated. For example, 39
 				  // blocks gives 1.95, which becomes 1 pt, and 19 blocks gives 0.
@@ -372,10 +372,10 @@ public class StageModeManager : GameManager {
 			colorIcons[i].transform.FindChild("Sprite").GetComponent<UISprite>().spriteName = blockManager.spriteNames[i];
 			colorRestLabels.Add(colorIcons[i].transform.FindChild("Label").GetComponent<UILabel>());
 
-			// The per-colour targets sit in consecutive stage-data columns starting at offset 6,
+			// The per-colour targets sit in consecutive stage-data columns starting at Color0,
 			// one for each entry of spriteNames. The same index i lines up colorIcons,
 			// colorRestLabels and colorRestTotals.
-			colorRestTotals.Add(int.Parse(WorldManager.GetStageData(WorldManager.GetStageNumber() - 1, (StageData.DataOffset)(6 + i))));
+			colorRestTotals.Add(int.Parse(WorldManager.GetStageData(WorldManager.GetStageNumber() - 1, StageData.DataOffset.Color0 + i)));
 		}
 	}
 
@@ -649,8 +649,8 @@ public class StageModeManager : GameManager {
 
 			JsonOperation jsonOperation = JsonManager.Create("https://game-api.example/jewels9web/rest/history/insertUserItems",
 					   new string[]{"device_id", Global.deviceId,
-								   "item_category", 3.ToString(),
-								   "item_id", 1.ToString(),
+								   "item_category", ((int)BuyDiamondWindow.Category.ContinueTicket).ToString(),
+								   "item_id", ((int)BuyDiamondWindow.ItemId.Use).ToString(),
 
 								   "coin_type", WorldManager.GetStageNumberAsServer().ToString(),
 								   "coin_usage", 0.ToString(),
@@ -809,8 +809,8 @@ public class StageModeManager : GameManager {
 
 					JsonOperation jsonOperation = JsonManager.Create("https://game-api.example/jewels9web/rest/history/insertUserItems",
 							   new string[]{"device_id", Global.deviceId,
-								   "item_category", 11.ToString(),
-								   "item_id", 1.ToString(),
+								   "item_category", ((int)BuyDiamondWindow.Category.Hammer).ToString(),
+								   "item_id", ((int)BuyDiamondWindow.ItemId.Use).ToString(),
 
 								   "coin_type", WorldManager.GetStageNumberAsServer().ToString(),
 								   "coin_usage", 0.ToString(),
@@ -917,14 +917,14 @@ public class StageModeManager : GameManager {
 
 				if (minDis > 50f) return;
 
-				// Tries up to 100 random cells looking for one of type 0. On the 99th attempt any
+				// Tries up to 100 random cells looking for a Normal one. On the 99th attempt any
 				// cell is taken, whatever its type.
 				for (int count = 0; count < 100; count++)
 				{
 					int x = Random.Range(0, blockManager.blockTotalX);
 					int y = Random.Range(0, blockManager.blockTotalY);
 
-					if (blockManager.blocks[y, x].type != 0 && count != 99) continue;
+					if (blockManager.blocks[y, x].type != (int)BlockManager.Type.Normal && count != 99) continue;
 
 					// If the chosen cell is already releasing or cannot be released, this returns
 					// before the point is spent. The rainbow stays armed for the next tap.
@@ -933,7 +933,7 @@ public class StageModeManager : GameManager {
 						return;
 					}
 
-					blockManager.blocks[y, x].TypeChangeTweenStart(1);
+					blockManager.blocks[y, x].TypeChangeTweenStart((int)BlockManager.Type.SameColorRelease);
 					hammerParticle.transform.position = blockManager.blocks[y, x].transform.position;
 					hammerParticle.Play();
 					break;
@@ -945,8 +945,8 @@ public class StageModeManager : GameManager {
 
 				JsonOperation jsonOperation = JsonManager.Create("https://game-api.example/jewels9web/rest/history/insertUserItems",
 							   new string[]{"device_id", Global.deviceId,
-								   "item_category", 12.ToString(),
-								   "item_id", 1.ToString(),
+								   "item_category", ((int)BuyDiamondWindow.Category.Rainbow).ToString(),
+								   "item_id", ((int)BuyDiamondWindow.ItemId.Use).ToString(),
 
 								   "coin_type", WorldManager.GetStageNumberAsServer().ToString(),
 								   "coin_usage", 0.ToString(),
@@ -1071,7 +1071,7 @@ public class StageModeManager : GameManager {
 		SaveData.instance.Save();
 
 		// The diamond count is reported as it was before and after this single diamond.
-		BuyDiamondWindow.SendUserItemsData(21, 2, WorldManager.GetStageNumberAsServer(), 1,
+		BuyDiamondWindow.SendUserItemsData((int)BuyDiamondWindow.Category.Diamond, (int)BuyDiamondWindow.ItemId.Get, WorldManager.GetStageNumberAsServer(), 1,
 								SaveData.instance.data.diamondPoint - 1, SaveData.instance.data.diamondPoint, 0, 0, 0);
 	}
 

@@ -42,11 +42,11 @@ namespace ObveZa.Basic
 
 				if (Screen.width > Screen.height)
 				{
-					screenAspect.Set((float)Screen.width, (float)Screen.height, (float)Screen.height / (float)Screen.width);
+					screenAspect.Set(Screen.width, Screen.height, Screen.height / (float)Screen.width);
 				}
 				else
 				{
-					screenAspect.Set((float)Screen.width, (float)Screen.height, (float)Screen.width / (float)Screen.height);
+					screenAspect.Set(Screen.width, Screen.height, Screen.width / (float)Screen.height);
 				}
 
 				Vector2 cameraSize = Vector2.zero;
