@@ -48,11 +48,11 @@ public class TweenManager : MonoBehaviour {
 	/// UILabelを有効にする
 	/// </summary>
 	public void OnActiveLabel() {
-		UILabel[] uiLabelss = GetComponents<UILabel>();
-		if( uiLabelss != null ) {
-			for( int i = 0; i < uiLabelss.Length; i++ ) {
-				if( uiLabelss[i] != null ) {
-					uiLabelss[i].enabled = true;
+		UILabel[] uiLabels = GetComponents<UILabel>();
+		if( uiLabels != null ) {
+			for( int i = 0; i < uiLabels.Length; i++ ) {
+				if( uiLabels[i] != null ) {
+					uiLabels[i].enabled = true;
 				}
 			}
 		}
@@ -153,11 +153,11 @@ public class TweenManager : MonoBehaviour {
 		}
 		
 		// Only the first TweenPosition is affected, and its duration stays at zero afterwards.
-		TweenPosition tweenScale = transform.GetComponent<TweenPosition>();
-		if( tweenScale == null ) {
+		TweenPosition tweenPosition = transform.GetComponent<TweenPosition>();
+		if( tweenPosition == null ) {
 			return;
 		}
 		
-		tweenScale.duration = 0;
+		tweenPosition.duration = 0;
 	}
 }
