@@ -185,8 +185,7 @@ public class BuyDiamondWindow : MonoBehaviour {
 		int diamondBefore,
 		int diamondAfter
 	){
-		JsonOperation jsonOperation = null;
-		jsonOperation = JsonManager.Create(
+		JsonOperation jsonOperation = JsonManager.Create(
 						"https://items-api.example/jewels9web/rest/history/insertUserItems", // 購入ログ送信
 						SendPurchaseDataSuccess, // 成功
 						SendPurchaseDataFailure, // 失敗

@@ -56,8 +56,7 @@ public class Utility : Singleton<Utility>
         {
             // Sources are tried in a fixed order: platform device ID, then MAC address, then the
             // value stored in PlayerPrefs.
-            string uid = string.Empty;
-            uid = UserData.DeviceId;
+            string uid = UserData.DeviceId;
             if (!string.IsNullOrEmpty(uid))
             {
                 return uid;
@@ -69,8 +68,7 @@ public class Utility : Singleton<Utility>
             }
             // Reached only when both platform values are null or empty; returns an empty string if
             // nothing was ever stored.
-            uid = PlayerPrefs.GetString(DeviceIdKey, string.Empty);
-            return uid;
+            return PlayerPrefs.GetString(DeviceIdKey, string.Empty);
         }
         // Writes only the PlayerPrefs fallback, so a stored value is read back only while the
         // platform ID and MAC address are both empty.

@@ -60,25 +60,21 @@ namespace ObveZa.Basic
 		/// <summary>
 		/// Returns the params array itself, so several values can be written inline as an array.
 		/// </summary>
-		public static Type[] ToCollection<Type>(params Type[] type)
+		public static T[] ToCollection<T>(params T[] type)
 		{
 			return type;
 		}
 		#endregion
 
 		#region ToList.
-		public static List<Type> ToList<Type>(params Type[] type)
+		public static List<T> ToList<T>(params T[] type)
 		{
-			List<Type> retList = null;
-
 			if (ObveZa.Basic.Collection.IsNullOrEmpty(type))
 			{
 				return null;
 			}
 
-			retList = new List<Type>(type);
-
-			return retList;
+			return new List<T>(type);
 		}
 
 		#endregion
