@@ -18,7 +18,7 @@ public class BlockEffectManager : MonoBehaviour {
 		if(ReleaseEffect.original == null) {
 			// Cached statically, so the lookup runs once; it includes assets and throws if no
 			// ReleaseEffect exists.
-			ReleaseEffect.original = ((Object[])Object.FindObjectsOfTypeIncludingAssets(typeof(ReleaseEffect)))[0] as ReleaseEffect;
+			ReleaseEffect.original = Object.FindObjectsOfTypeIncludingAssets(typeof(ReleaseEffect))[0] as ReleaseEffect;
 		}
 		for(int i = 0; i < 30; ++i) {
 			ReleaseEffect.effectList.Add(Instantiate(ReleaseEffect.original) as ReleaseEffect);
@@ -58,7 +58,7 @@ public class BlockEffectManager : MonoBehaviour {
 		
 		EnemyExplosion.effectList.Clear();
 		if(EnemyExplosion.original == null) {
-			EnemyExplosion.original = ((Object[])Object.FindObjectsOfTypeIncludingAssets(typeof(EnemyExplosion)))[0] as EnemyExplosion;
+			EnemyExplosion.original = Object.FindObjectsOfTypeIncludingAssets(typeof(EnemyExplosion))[0] as EnemyExplosion;
 		}
 		for(int i = 0; i < maxCount; ++i) {
 			EnemyExplosion.effectList.Add(Instantiate(EnemyExplosion.original) as EnemyExplosion);
@@ -69,7 +69,7 @@ public class BlockEffectManager : MonoBehaviour {
 
 		TypeChangeEffect.effectList.Clear();
 		if(TypeChangeEffect.original == null) {
-			TypeChangeEffect.original = ((Object[])Object.FindObjectsOfTypeIncludingAssets(typeof(TypeChangeEffect)))[0] as TypeChangeEffect;
+			TypeChangeEffect.original = Object.FindObjectsOfTypeIncludingAssets(typeof(TypeChangeEffect))[0] as TypeChangeEffect;
 		}
 		for(int i = 0; i < maxCount; ++i) {
 			TypeChangeEffect.effectList.Add(Instantiate(TypeChangeEffect.original) as TypeChangeEffect);

@@ -73,7 +73,7 @@ public class LoadManager : MonoBehaviour {
 	}
 	void FadeOutSet(){
 		background.enabled = true;
-		fade = new Fade(background,0.5f,new Color(0,0,0,0),new Color(0,0,0,1));
+		fade = new Fade(background,FADE_TIME,new Color(0,0,0,0),new Color(0,0,0,1));
 		mode = Mode.FadeOut;
 	}
 	void FadeOut(){

@@ -15,13 +15,13 @@ namespace Cross.Android
 
 		protected override string ClassName { get {return "com.obveza.utility.MenuActivity"; }}
 
-		[SerializeField] List<Item> item = new List<Item>(6);
+		[SerializeField] List<Item> item = new List<Item>(MenuCount);
 
 		/// <summary>
 		/// Pads the list to six entries in the inspector. The loop starts at Count - 1, so a list
 		/// of 2 gets 4 more, making 6, while an empty list gets 6, making 6.
 		/// </summary>
-		void OnValidate() { if (AndroidMenuButton.Skip) return; if (this.item == null) this.item = new List<Item>(6); if (this.item.Count < 6) { for (int i = this.item.Count - 1, iMax = 5; i < iMax; ++i) this.item.Add(new Item()); }}
+		void OnValidate() { if (AndroidMenuButton.Skip) return; if (this.item == null) this.item = new List<Item>(MenuCount); if (this.item.Count < MenuCount) { for (int i = this.item.Count - 1, iMax = MenuCount - 1; i < iMax; ++i) this.item.Add(new Item()); }}
 
 		/// <summary>
 		/// After a menu press, further presses are ignored for Span seconds, so one hold does not
